@@ -317,7 +317,7 @@ public class HintController : OneController
                     // setController, so the player is not pointed at what they already hold. It is
                     // only shown anyway when the pending action is Give.
                     if(cur.levelProperties[k].id==setController.levelObjects[setController.index].levelProperties[setController.levelObjectsIds[setController.index]].id 
-						&& setController.action!=SetController.Action.Give)
+						&& setController.action!=SetController.ActionType.Give)
                         continue;
                     // levelId is compared with currentLevel + 1, so levelId counts from 1 while
                     // currentLevel counts from 0. Despite the names, this matches a prop's

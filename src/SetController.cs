@@ -681,6 +681,7 @@ public class SetController : OneController {
 		Venting,
 		VentingExit,
 		Hide,
-		Lamp
+		Lamp,
+		Give
 	}
 }

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class LevelScenes
+{
+	public static void Register() { }
+	public static void State() { }
+}
