@@ -59,10 +59,11 @@ public static class Program
 				Engine.Frame();
 				break;
 			case "click":
-				Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(Number(words[1]), Number(words[2]), 0));
-				Engine.MouseDown(screen);
+				// The camera may move between the two frames; the touch stays on the world point.
+				Vector3 world = new Vector3(Number(words[1]), Number(words[2]), 0);
+				Engine.MouseDown(Camera.main.WorldToScreenPoint(world));
 				Engine.Frame();
-				Engine.MouseUp(screen);
+				Engine.MouseUp(Camera.main.WorldToScreenPoint(world));
 				Engine.Frame();
 				break;
 			case "swipe":
@@ -85,7 +86,7 @@ public static class Program
 				Engine.Wait(Number(words[1]));
 				break;
 			case "load":
-				Application.LoadLevel(int.Parse(words[1]));
+				LevelsLoader.LoadLevel(int.Parse(words[1]));
 				Engine.Frame();
 				break;
 			case "state":

@@ -66,10 +66,15 @@ namespace UnityEngine
 		public Vector2 center;
 		public Vector2 size = new Vector2(1, 1);
 
+		/// <summary>
+		/// Centre and size are scaled by the object's own scale.
+		/// </summary>
 		internal override bool Holds(Vector2 point)
 		{
-			Vector2 c = (Vector2)transform.position + center;
-			return point.x >= c.x - size.x / 2 && point.x <= c.x + size.x / 2 && point.y >= c.y - size.y / 2 && point.y <= c.y + size.y / 2;
+			Vector3 scale = transform.localScale;
+			Vector2 c = (Vector2)transform.position + new Vector2(center.x * scale.x, center.y * scale.y);
+			float w = Mathf.Abs(size.x * scale.x) / 2, h = Mathf.Abs(size.y * scale.y) / 2;
+			return point.x >= c.x - w && point.x <= c.x + w && point.y >= c.y - h && point.y <= c.y + h;
 		}
 	}
 
