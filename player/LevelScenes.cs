@@ -216,8 +216,8 @@ public static class LevelScenes
 		{
 			vilians = new List<ViliansController.BaseVilian.Vilian>
 			{
-				new ViliansController.BaseVilian.Vilian { id = 1, rooms = new List<int> { 5, 4 }, waitTime = 20 },
-				new ViliansController.BaseVilian.Vilian { id = 2, rooms = new List<int> { 6, 3 }, waitTime = 30 }
+				new ViliansController.BaseVilian.Vilian { id = 1, rooms = new List<int> { 5, 2 }, waitTime = 40 },
+				new ViliansController.BaseVilian.Vilian { id = 2, rooms = new List<int> { 6, 5 }, waitTime = 90 }
 			}
 		}).ToList());
 		Add<CameraController>(controllers, c => { c.set = setSprite; c.character = hero.transform; c.roomColliders = floors; c.roomsRects = Enumerable.Range(1, 6).Select(Room).ToArray(); });
@@ -250,11 +250,11 @@ public static class LevelScenes
 	{
 		SetObject vase = Item(parent, "vase", 10, SetObject.BaseObject.UseType.None, 56, -11);
 		SetObject newspaper = Item(parent, "newspaper", 1, SetObject.BaseObject.UseType.Take, 4, -11);
-		SetObject drawer = Item(parent, "drawer", 2, SetObject.BaseObject.UseType.UseShow, 7, -11, showId: "3", spriteShown: true);
+		SetObject drawer = Item(parent, "drawer", 5, SetObject.BaseObject.UseType.UseShow, 7, -11, showId: "3", spriteShown: true);
 		SetObject key = Item(parent, "key", 3, SetObject.BaseObject.UseType.Take, 10, -11);
 		SetObject pieceA = Item(parent, "pieceA", 100, SetObject.BaseObject.UseType.Take, 13, -11);
 		SetObject pieceB = Item(parent, "pieceB", 101, SetObject.BaseObject.UseType.Take, 16, -11);
-		SetObject vent = Item(parent, "vent", 5, SetObject.BaseObject.UseType.Venting, 23, -5, skip: Levels);
+		SetObject vent = Item(parent, "vent", 13, SetObject.BaseObject.UseType.Venting, 23, -5, skip: Levels);
 		SetObject lampUp = Item(parent, "lamp", 11, SetObject.BaseObject.UseType.Lamp, 26, -5);
 		SetObject padlock = Item(parent, "lock", 4, SetObject.BaseObject.UseType.UseWith, 29, -11, withId: 3, spriteShown: true);
 		SetObject box = Item(parent, "box", 6, SetObject.BaseObject.UseType.UseWithShow, 44, -11, withId: 1, showId: "7", spriteShown: true);
@@ -297,7 +297,11 @@ public static class LevelScenes
 		CharacterController character = controllers.GetComponent<CharacterController>();
 		CameraController camera = controllers.GetComponent<CameraController>();
 		Animator animator = character.character.GetComponent<Animator>();
-		Engine.Print("inventory: " + string.Join(" ", set.inventoryIds));
+		Engine.Print("inventory: " + string.Join(" ", set.inventoryIds) + "  pulsing slots:" + string.Concat(Enumerable.Range(0, 6)
+			.Where(i => GameObject.Find("Slot" + i) != null && GameObject.Find("Slot" + i).GetComponent<TweenScale>().enabled).Select(i => " " + i)));
+		Engine.Print("locked rooms:" + string.Concat(Enumerable.Range(1, 6).Where(i => GameObject.Find("lock" + i) != null).Select(i => " " + i))
+			+ (GameObject.Find("ventExit") != null ? "  vent exit at " + (Vector2)GameObject.Find("ventExit").transform.position : "")
+			+ (GameObject.Find("blink") != null ? "  blink at " + (Vector2)GameObject.Find("blink").transform.position : ""));
 		Engine.Print(string.Format("hero: room {0} at {1}{2}{3}{4} animation {5}", camera.CharacterRoom(), (Vector2)character.Position,
 			character.isVenting ? " venting" : "", character.character.GetComponent<Renderer>().enabled ? "" : " hidden",
 			character.isCought ? " caught" : "", animator.runtimeAnimatorController ? animator.runtimeAnimatorController.name : "-"));

@@ -354,11 +354,12 @@ public class HintController : OneController
                         }
                         hintText.gameObject.SetActive(true);
                         hintArrow.gameObject.SetActive(true);
-                        // The arrow is placed at the object's position minus twice the
-                        // BoxCollider2D centre. For example, a centre of (0.5, -0.25) moves the
-                        // arrow by (-1, 0.5). The cast assumes every prop uses a BoxCollider2D;
+                        // The arrow is placed at the object's position plus twice the
+                        // BoxCollider2D centre, where CameraController frames it. For example, a
+                        // centre of (0.5, -0.25) moves the arrow by (1, -0.5). The cast assumes
+                        // every prop uses a BoxCollider2D;
                         // any other collider type yields null here and throws.
-                        hintArrow.transform.position = cur.transform.position-new Vector3((cur.collider2D as BoxCollider2D).center.x*2,(cur.collider2D as BoxCollider2D).center.y*2,0);
+                        hintArrow.transform.position = cur.transform.position+new Vector3((cur.collider2D as BoxCollider2D).center.x*2,(cur.collider2D as BoxCollider2D).center.y*2,0);
                         // The i-th prop maps to the i-th '.'-separated piece of desc[language, set
                         // - 1, level]. Both the props list and the sentences must stay in the same
                         // order, and a string needs at least as many pieces as there are props, or

@@ -16,22 +16,23 @@ public class ScoreAction : MonoBehaviour
         this.stars[2].SetActive(false);
        
 
-        // Stars come from time left (startTime minus elapsed); the checks are cumulative, e.g. 120
-        // s left passes 100 and 50, giving stars[1], stars[2] and a count of 3.
+        // Stars come from time left (startTime minus elapsed); each threshold passed lights one
+        // star and counts one, e.g. 120 s left passes 100 and 50, giving stars[1], stars[2] and a
+        // count of 2.
         if (LevelsController.startTime - Time.timeSinceLevelLoad > 150)
         {
             this.stars[0].SetActive(true);
-             stars = 1;
+             stars++;
         }
         if (LevelsController.startTime - Time.timeSinceLevelLoad > 100)
         {
             this.stars[1].SetActive(true);
-            stars = 2;
+            stars++;
         }
         if (LevelsController.startTime - Time.timeSinceLevelLoad > 50)
         {
             this.stars[2].SetActive(true);
-            stars = 3;
+            stars++;
         }
         // Logs seconds used as 300 minus time left, so the figure assumes a 300 s level.
         GoogleAnalytics.LogEvent("Level " + LevelsController.currentLevels + "-" + (LevelsController.currentLevel + 1), "Level Complete", (300f - (LevelsController.startTime - Time.timeSinceLevelLoad)).ToString());
@@ -41,6 +42,7 @@ public class ScoreAction : MonoBehaviour
         // Pays 500 only per star beyond the previous best, so replays never pay for stars already
         // earned; 1 stored and 3 now gives 1000.
         gold = Mathf.Max(0, (stars - UIController.stars[index])) * 500;
+        UIController.gold += gold;
         UIController.stars[index] = Mathf.Max(UIController.stars[index], stars);
         var page = LevelsController.currentLevels - 1;
         // Capped at 9, so finishing the last level in a set reopens that same slot instead of

@@ -205,20 +205,15 @@ public class SetController : OneController {
 				if(obj == null) {
 					DoorObject door = hit.transform.GetComponent<DoorObject>();
 					if(door != null)	{
-						// doorindex indexes levelDoorObjects, yet the next lines and
-						// ChangeRoomCoroutine read doorObjects[doorindex]; both lists must keep
-						// the same order.
 						doorindex = levelDoorObjects.IndexOf(door);
 						
-						// Here levelProperties is indexed by currentLevel directly, not through
-						// levelDoorsIds, so a door's entries must be stored in level order.
-						if(!door.levelProperties[LevelsController.currentLevel].open || door.connection.room != cameraController.CharacterRoom()) {
+						if(!levelDoorObjects[doorindex].levelProperties[levelDoorsIds[doorindex]].open || door.connection.room != cameraController.CharacterRoom()) {
 							action = ActionType.Error;
 						} else{
 							action = ActionType.Door;
 						}
 						
-						inputController.CreatePath(doorObjects[doorindex].pathPoint + new Vector3(10.66f, 0, 0), action, new Vector3());
+						inputController.CreatePath(levelDoorObjects[doorindex].pathPoint + new Vector3(10.66f, 0, 0), action, new Vector3());
 					}
 					
 					Transform hideObj = hit.transform.name == "hidePlace" ? hit.transform : null;
@@ -339,14 +334,14 @@ public class SetController : OneController {
 		// Speed is doubled for the walk through the door and halved after doorTime * 1.5 seconds;
 		// changing speed in between would leave it off.
 		characterController.speed *= 2;
-		yield return new WaitForSeconds(doorObjects[doorindex].doorTime);
+		yield return new WaitForSeconds(levelDoorObjects[doorindex].doorTime);
 		SoundController.PlaySound(5);
-		doorObjects[doorindex].renderer.enabled = false;
-		doorObjects[doorindex].connection.renderer.enabled = true;
+		levelDoorObjects[doorindex].renderer.enabled = false;
+		levelDoorObjects[doorindex].connection.renderer.enabled = true;
 
-		yield return new WaitForSeconds(doorObjects[doorindex].doorTime / 2);
+		yield return new WaitForSeconds(levelDoorObjects[doorindex].doorTime / 2);
 
-		doorObjects[doorindex].connection.renderer.enabled = false;
+		levelDoorObjects[doorindex].connection.renderer.enabled = false;
 		characterController.speed /= 2;
 		action = ActionType.None;
 	}
@@ -376,7 +371,7 @@ public class SetController : OneController {
 		else if(action == ActionType.Door) {
 			// Скажем двери что она открылась
 			if(levelDoorObjects[doorindex].levelProperties[levelDoorsIds[doorindex]].open) {
-				doorObjects[doorindex].renderer.enabled = true;
+				levelDoorObjects[doorindex].renderer.enabled = true;
 				// Запускаем корутину
 				StartCoroutine(ChangeRoomCoroutine());
 				// Выполняем движение по указанным точкам

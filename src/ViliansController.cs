@@ -529,8 +529,21 @@ public class ViliansController : OneController
         }
     }
 
+    /// <summary>
+    /// Frees one occupant for a scripted reaction, as Escape frees a catching one and as Update
+    /// does when a wait ends, so that the lines after the call can steer it.
+    /// </summary>
     public void Release(int id = 0)
     {
+        var currentVilian = levelsVilians[LevelsController.currentLevel].vilians[id];
+
+        currentVilian.IsCought = false;
+        currentVilian.IsTime = false;
+        currentVilian.IsMovement = false;
+        currentVilian.RoomChangingState = 0;
+        currentVilian.animator.speed = 1f;
+        currentVilian.animator.Play(IDLE);
+        startWaiting[id] = Time.timeSinceLevelLoad + currentVilian.waitTime;
     }
 
     void SetDirection(BaseVilian.Vilian vilian)
