@@ -116,8 +116,8 @@ public static class LevelScenes
 			Rect r = Room(room);
 			return Add<PolygonCollider2D>(floor, p => p.points = new[]
 			{
-				new Vector2(r.x + 1, r.y - 10 - 8), new Vector2(r.width - 1, r.y - 10 - 8),
-				new Vector2(r.width - 1, r.y - 15.5f - 8), new Vector2(r.x + 1, r.y - 15.5f - 8)
+				new Vector2(r.x + 0.2f, r.y - 10 - 8), new Vector2(r.width - 0.2f, r.y - 10 - 8),
+				new Vector2(r.width - 0.2f, r.y - 15.5f - 8), new Vector2(r.x + 0.2f, r.y - 15.5f - 8)
 			});
 		}).ToArray();
 		GameObject ventFloor = Obj("ventFloor", house);
@@ -216,7 +216,7 @@ public static class LevelScenes
 		{
 			vilians = new List<ViliansController.BaseVilian.Vilian>
 			{
-				new ViliansController.BaseVilian.Vilian { id = 1, rooms = new List<int> { 5, 2 }, waitTime = 40 },
+				new ViliansController.BaseVilian.Vilian { id = 1, rooms = new List<int> { 4, 5, 2 }, waitTime = 40 },
 				new ViliansController.BaseVilian.Vilian { id = 2, rooms = new List<int> { 6, 5 }, waitTime = 90 }
 			}
 		}).ToList());
