@@ -311,7 +311,8 @@ public static class LevelScenes
 					v.vilian.activeSelf ? "" : " gone", v.IsCought ? " catching" : "", v.IsTime ? " asleep" : ""));
 		Transform arrow = controllers.transform.Find("arrow");
 		if (arrow.gameObject.activeSelf) Engine.Print("hint arrow at " + (Vector2)arrow.position);
-		Engine.Print("camera at " + (Vector2)Camera.main.transform.position);
+		CustomScriptController custom = controllers.GetComponent<CustomScriptController>();
+		Engine.Print("camera at " + (Vector2)Camera.main.transform.position + (custom.isVillianCamera ? " following occupant " + custom.intVillian : ""));
 		foreach (SetObject o in set.levelObjects)
 			if (o.gameObject.activeInHierarchy && o.collider2D.enabled)
 				Engine.Print(string.Format("object {0} id {1} {2} at {3}", o.name, o.levelProperties[set.levelObjectsIds[set.levelObjects.IndexOf(o)]].id,

@@ -127,4 +127,139 @@ public class LevelTests
 		Assert.Contains("hero: room 5 at (30.00, -29.60)", player.Output);
 		Assert.StartsWith("hero: room 2 at (25.66, -6.00)", player.Last("hero:"));
 	}
+
+	[Fact]
+	public void WinningPaysStarsTimeAndHintsAndOpensTheNextLevel()
+	{
+		PlayerRun player = new PlayerRun();
+		player.Run(new[] { "tap Play", "tap Set1", "wait 0.5", "tap LevelCard", "wait 0.2", "tap Ok" }
+			.Concat(ToRoom3.Take(2)).Concat(new[] { "tap Ok" }).Concat(ToGlass.Skip(2)).Concat(new[] { "click 53 -10.5", "wait 3", "state" }).ToArray());
+		Assert.Equal("Complete", player.Field("panel"));
+		Assert.Equal("0", player.Field("timeScale"));
+		Assert.Equal("3", player.Field("stars"));
+		Assert.Equal("3", player.Field("hints"));
+		int left = (int)float.Parse(player.Field("left"), System.Globalization.CultureInfo.InvariantCulture);
+		Assert.Equal((1500 + left * 10).ToString(), player.Field("gold"));
+		Assert.Equal("open levels: 1-1 1-2", player.Last("open levels"));
+	}
+
+	[Fact]
+	public void OneStarIsLitAndPaidPerThresholdPassed()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 2, ToGlass.Concat(new[] { "wait 190", "click 53 -10.5", "wait 5" }).ToArray()));
+		Assert.Equal("Complete", player.Field("panel"));
+		Assert.Equal("1", player.Field("stars"));
+		Assert.Equal("500", player.Field("gold"));
+		Assert.Equal("label Score: 500$", player.Last("label Score"));
+	}
+
+	[Fact]
+	public void OccupantCatchesTheHeroAndBustsHimWhenNoChoiceIsMade()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 6, "click 1.5 -11", "wait 6", "state", "wait 17"));
+		Assert.Contains("GoogleAnalytics: Level 1-6 | Cought | 0", player.Output);
+		Assert.Contains(" caught animation", player.Output);
+		Assert.Contains("occupant vilian1(Clone): room 4 catching", player.Output);
+		Assert.Equal("Busted", player.Field("panel"));
+		Assert.Equal("0", player.Field("timeScale"));
+	}
+
+	[Fact]
+	public void PowerUpPutsTheOccupantToSleepAndWithNoneLeftOpensTheShop()
+	{
+		PlayerRun player = Opened("ShootTime\t1");
+		player.Run(Play(1, 6, "click 1.5 -11", "wait 6", "tap Shoot1", "wait 1", "state", "wait 5"));
+		Assert.Contains("occupant vilian1(Clone): room 4 asleep", player.Output);
+		Assert.Contains("GoogleAnalytics: Tranq 5 sec | Power Up Use | Level 1-6", player.Output);
+		Assert.Equal("0/0/0", player.Field("power-ups"));
+		player.Run(Play(1, 6, "click 1.5 -11", "wait 6", "tap Shoot1", "wait 7", "tap Shoot1"));
+		Assert.Equal("Shop", player.Field("panel"));
+	}
+
+	[Fact]
+	public void TimerBustsAtZeroAndReplayRestartsTheLevel()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 2, "wait 301", "state", "tap Replay", "wait 1"));
+		Assert.Contains("panel Busted  timeScale 0", player.Output);
+		Assert.Equal("GameMenu", player.Field("panel"));
+		Assert.Equal("299.0", player.Field("left"));
+		player.Run(Play(1, 2, "wait 301", "tap ReturnLevels", "wait 0.5"));
+		Assert.Equal("3", player.Field("scene"));
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndPlayBringsTheGameMenuBack()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 2, "tap Pause", "wait 2", "tap Settings", "tap Close", "state", "tap Play", "wait 1"));
+		Assert.Contains("panel Pause  timeScale 0  time left 299.8", player.Output);
+		Assert.Equal("GameMenu", player.Field("panel"));
+		Assert.Equal("1", player.Field("timeScale"));
+	}
+
+	[Fact]
+	public void HintPointsAtTheNextObjectFreezesTimeAndEnds()
+	{
+		PlayerRun player = Opened("Hint\t1");
+		player.Run(Play(1, 2, "tap Hint", "wait 0.5", "state", "wait 4"));
+		Assert.Contains("hint arrow at (4.00, -10.50)", player.Output);
+		Assert.Contains("label HintText: Take the key from the table", player.Output);
+		Assert.Contains("timeScale 0", player.Output);
+		Assert.Equal("0", player.Field("hints"));
+		Assert.Equal("1", player.Field("timeScale"));
+		Assert.DoesNotContain("hint arrow", player.Output.Substring(player.Output.LastIndexOf("scene ")));
+
+		player.Run(Play(1, 3, "tap Hint"));
+		Assert.Equal("Shop", player.Field("panel"));
+	}
+
+	[Fact]
+	public void TutorialPopUpsWaitForOk()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 4, "click 7 -10.5", "wait 3", "state", "tap Ok"));
+		Assert.Contains("panel PopUpTutorial  timeScale 0", player.Output);
+		Assert.Contains("label Tip: Take a tranquilizer", player.Output);
+		Assert.Equal("GameMenu", player.Field("panel"));
+		Assert.Equal("0/1/0", player.Field("power-ups"));
+	}
+
+	[Fact]
+	public void OccupantScriptReleasesTheOccupantAndTheCameraFollowsIt()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 5, "click 7 -10.5", "wait 3", "state", "wait 5"));
+		Assert.Contains("following occupant 0", player.Output);
+	}
+
+	[Fact]
+	public void BlinkPulsesUsableObjectsOfTheHerosRoomInTurn()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 2, "state", "wait 8"));
+		Assert.Contains("blink at (4.00, -11.00)", player.Output);
+		Assert.Contains("blink at (7.00, -11.00)", player.Last("locked rooms"));
+	}
+
+	[Fact]
+	public void MarkerClickFollowsTheOccupantAndTheHerosMarkerComesBack()
+	{
+		PlayerRun player = Opened("Costumes\tAAEAAAD/////AQAAAAAAAAARAQAAAAcAAAAGAgAAAAExBgMAAAABMAkDAAAACQMAAAAJAwAAAAkCAAAACQIAAAAL");
+		player.Run(Play(1, 2, "gui 480 670", "wait 1", "state", "gui 480 40", "wait 1"));
+		Assert.Contains("following occupant 0", player.Output);
+		Assert.DoesNotContain("following", player.Last("camera at"));
+	}
+
+	[Fact]
+	public void ScreenshotTweetPaysAndHidesItsButton()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(1, 2, ToGlass.Concat(new[] { "click 53 -10.5", "wait 3", "tap TWScreen", "wait 0.5" }).ToArray()));
+		Assert.Contains("TwitterSNS: posted screenshot", player.Output);
+		Assert.Equal("2000", player.Field("gold"));
+		Assert.DoesNotContain("TWScreenLabel", player.Output.Substring(player.Output.LastIndexOf("scene ")));
+	}
 }
