@@ -236,6 +236,16 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void ScriptedReactionReleasesItsOccupantForANewWait()
+	{
+		PlayerRun player = Opened();
+		player.Run(Play(3, 4, "wait 10", "click 7 -10.5", "wait 36"));
+		Assert.Equal("occupant vilian1(Clone): room 4", player.Last("occupant vilian1"));
+		player.Run(Play(3, 4, "wait 49"));
+		Assert.Equal("occupant vilian1(Clone): room 5", player.Last("occupant vilian1"));
+	}
+
+	[Fact]
 	public void BlinkPulsesUsableObjectsOfTheHerosRoomInTurn()
 	{
 		PlayerRun player = Opened();
