@@ -50,6 +50,16 @@ public static class Build
 		return Add<ClickAction>(go, c => c.action = action);
 	}
 
+	/// <summary>
+	/// A label child that stands in for the art of a placeholder object, so that the state shows
+	/// the object while it is active.
+	/// </summary>
+	public static GameObject Caption(GameObject go, string text)
+	{
+		Label(go.name + "Label", go, text);
+		return go;
+	}
+
 	public static GameObject Panel(GameObject ui, PanelType.Type type)
 	{
 		GameObject go = Obj(type.ToString(), ui);

@@ -97,7 +97,7 @@ public static class MenuScenes
 		for (int i = 0; i < prices.Length; i++)
 		{
 			GameObject go = Obj("Costume" + i, costumes);
-			UILabel price = Label("Price", go, prices[i] + "$");
+			UILabel price = Label("Costume" + i + "Price", go, prices[i] + "$");
 			int id = i;
 			Add<CostumesAction>(go, c => { c.id = id; c.price = price; c.priceCount = prices[id]; });
 		}
@@ -105,7 +105,7 @@ public static class MenuScenes
 		for (int i = 1; i <= 3; i++)
 		{
 			GameObject go = Obj("PowerUp" + i, content);
-			UILabel count = Label("Count", go);
+			UILabel count = Label("PowerUp" + i + "Count", go);
 			int id = i;
 			Add<ShootAction>(go, s => { s.id = id; s.price = powerPrices[id]; s.count = count; });
 		}
@@ -137,17 +137,24 @@ public static class MenuScenes
 			Add<BoxCollider>(card);
 			cards[i] = Add<TweenRotation>(card, t => t.enabled = false);
 			if (i < 3) Add<ClickAction>(card, c => c.action = ClickAction.ActionType.Levels);
+			// StarsController fills its label when enabled, so the goal sits on the cards of sets 2
+			// and 3, which are enabled as they turn in.
+			if (i == 1 || i == 2)
+			{
+				UITexture goal = Texture("StarsGoal" + (i + 1), card);
+				UILabel goalLabel = Label("StarsGoal" + (i + 1) + "Label", goal.gameObject);
+				Add<StarsController>(goal.gameObject, s => s.label = goalLabel);
+			}
 		}
 		GameObject lockSet = Obj("Lock", swipe);
+		Caption(lockSet, "locked");
 		Add<ClickAction>(lockSet, c => c.action = ClickAction.ActionType.Lock);
 		TweenPosition drop = Add<TweenPosition>(lockSet, t => t.enabled = false);
 		TweenRotation wobble = Add<TweenRotation>(lockSet, t => t.enabled = false);
 		GameObject effect = Hidden(Obj("UnlockEffect", swipe));
-		Add<DisableStar>(Obj("Sparkle", effect), d => d.time = 1f);
+		Caption(effect, "unlock effect");
+		Add<DisableStar>(Label("Sparkle", effect, "*").gameObject, d => d.time = 1f);
 		Add<SetSwipe>(swipe, s => { s.sets = cards; s.lockSet = drop; s.twRot = wobble; s.effect = effect; });
-		UITexture goal = Texture("StarsGoal", sets);
-		UILabel goalLabel = Label("StarsGoalLabel", sets);
-		Add<StarsController>(goal.gameObject, s => s.label = goalLabel);
 		Button("Shop", sets, ClickAction.ActionType.Shop);
 		Button("Return", sets, ClickAction.ActionType.Return);
 		Shop(ui);
@@ -160,16 +167,17 @@ public static class MenuScenes
 		GameObject levels = Panel(ui, PanelType.Type.Levels);
 		GameObject back = Obj("Back", levels);
 		UITexture[] pictures = Enumerable.Range(1, 3).Select(i => Texture("Back" + i, back)).ToArray();
+		for (int i = 0; i < pictures.Length; i++) Caption(pictures[i].gameObject, "set " + (i + 1) + " picture");
 		Add<LevelsBackController>(back, b => b.sets = pictures);
 
 		GameObject starsObject = Obj("Stars", levels);
-		GameObject[] stars = Enumerable.Range(1, 3).Select(i => Obj("Star" + i, starsObject)).ToArray();
+		GameObject[] stars = Enumerable.Range(1, 3).Select(i => Caption(Obj("Star" + i, starsObject), "*")).ToArray();
 		Add<StarAction>(starsObject, s => s.stars = stars);
 
 		GameObject card = Obj("LevelCard", levels, 0, 480);
 		UILabel task = Label("Task", card);
-		GameObject lockLevel = Obj("LevelLock", card);
-		GameObject effect = Hidden(Obj("LevelEffect", card));
+		GameObject lockLevel = Caption(Obj("LevelLock", card), "locked");
+		GameObject effect = Hidden(Caption(Obj("LevelEffect", card), "unlock effect"));
 		TweenRotation lamp = Add<TweenRotation>(Obj("Lamp", levels), t => { t.style = UITweener.Style.PingPong; t.duration = 2f; });
 		TweenPosition slide = Add<TweenPosition>(card, t => { t.from = new Vector3(0, 480, 0); t.to = new Vector3(0, 480, 0); t.duration = 0.35f; t.enabled = false; });
 		Add<TweenRotation>(card, t => { t.duration = 0.35f; t.enabled = false; });

@@ -114,6 +114,10 @@ public static class Program
 				if (UIController.levelOpen[set, level]) open += " " + (set + 1) + "-" + (level + 1);
 		Engine.Print("open levels:" + open);
 		if (Application.loadedLevel >= 4 && Application.loadedLevel <= 6) LevelScenes.State();
+		string toggles = string.Join(" ", UnityEngine.Object.FindObjectsOfType<UIToggle>().Where(t => t.value).Select(t => t.name));
+		if (toggles != string.Empty) Engine.Print("toggles on: " + toggles);
+		string tweens = string.Join(" ", UnityEngine.Object.FindObjectsOfType<UITweener>().Where(t => t.enabled).Select(t => t.name + "." + t.GetType().Name));
+		if (tweens != string.Empty) Engine.Print("tweens playing: " + tweens);
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.text != string.Empty) Engine.Print("label " + label.name + ": " + label.text.Replace("\n", " "));
 	}
