@@ -401,15 +401,15 @@ public class SwipeAction : MonoBehaviour
 			stars.gameObject.SetActive(false);
 		}
 
-		// The rating popup appears only when isRate is 1 and nextRate has passed; setting isRate
-		// to 0 and saving keeps it from showing again.
+		// The rating popup appears only when isRate is 1 and nextRate has passed; isRate stays 1,
+		// so the popup comes back once the nextRate that Rate (a year on) or Late (a day on) set
+		// has passed.
 		if (UIController.isRate == 1 && System.DateTime.Compare(System.DateTime.Now, UIController.nextRate) >= 0)
 		{
 			UIController.previous = UIController.current;
 			UIController.current.gameObject.SetActive(false);
 			UIController.current = UIController.GetPanel(PanelType.Type.PopUpScore);
 			UIController.current.gameObject.SetActive(true);
-			UIController.isRate = 0;
 			UIController.Save();
 		}
 	}
