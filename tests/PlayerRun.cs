@@ -44,6 +44,14 @@ public sealed class PlayerRun
 	}
 
 	/// <summary>
+	/// What each state command printed: the text from its scene line to the next one.
+	/// </summary>
+	public string[] States()
+	{
+		return ("\n" + Output).Split(new[] { "\nscene " }, StringSplitOptions.None).Skip(1).Select(b => "scene " + b).ToArray();
+	}
+
+	/// <summary>
 	/// A field of the last state block, such as Field("gold") or Field("panel").
 	/// </summary>
 	public string Field(string name)
