@@ -164,12 +164,13 @@ public class ClickAction : MonoBehaviour
 			
 		if (action == ActionType.Rate)
 		{
+			// Rating pushes the next prompt a year away, while Late pushes it only a day; both
+			// before the previous panel, which checks nextRate, is shown again.
+			UIController.nextRate = UIController.nextRate.AddYears(1);
 			UIController.current.gameObject.SetActive(false);
 			UIController.current = UIController.previous;
 			UIController.current.gameObject.SetActive(true);
 
-			// Rating pushes the next prompt a year away, while Late pushes it only a day.
-			UIController.nextRate = UIController.nextRate.AddYears(1);
 			UIController.Save();
 
 			Application.OpenURL ("market://details?id=com.ObraNia.Thief");
@@ -178,11 +179,11 @@ public class ClickAction : MonoBehaviour
 
 		if (action == ActionType.Late)
 		{
+			UIController.nextRate = UIController.nextRate.AddDays(1);
 			UIController.current.gameObject.SetActive(false);
 			UIController.current = UIController.previous;
 			UIController.current.gameObject.SetActive(true);
 			
-			UIController.nextRate = UIController.nextRate.AddDays(1);
 			UIController.Save();
 		}
 

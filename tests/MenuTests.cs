@@ -183,8 +183,9 @@ public class MenuTests
 	{
 		PlayerRun player = new PlayerRun();
 		File.WriteAllText(player.Prefs, "Rate\t1\n");
-		player.Run("tap Play", "tap Set1", "state", "tap Rate");
+		player.Run("tap Play", "tap Set1", "state", "tap Rate", "state");
 		Assert.Contains("panel PopUpScore", player.States()[0]);
+		Assert.Equal("Levels", player.Field("panel"));
 		Assert.Contains("label RateLabel: Rate", player.States()[0]);
 		Assert.StartsWith("OpenURL: market://details?id=", player.Last("OpenURL"));
 		Assert.InRange((SavedRateTime(player) - DateTime.Now).TotalDays, 364, 367);
@@ -195,7 +196,8 @@ public class MenuTests
 	{
 		PlayerRun player = new PlayerRun();
 		File.WriteAllText(player.Prefs, "Rate\t1\n");
-		player.Run("tap Play", "tap Set1", "tap Late");
+		player.Run("tap Play", "tap Set1", "tap Late", "state");
+		Assert.Equal("Levels", player.Field("panel"));
 		Assert.InRange((SavedRateTime(player) - DateTime.Now).TotalHours, 23, 24);
 
 		player.Run("tap Play", "tap Set1", "state");
