@@ -119,6 +119,7 @@ public static class Program
 		if (toggles != string.Empty) Engine.Print("toggles on: " + toggles);
 		string tweens = string.Join(" ", UnityEngine.Object.FindObjectsOfType<UITweener>().Where(t => t.enabled).Select(t => t.name + "." + t.GetType().Name));
 		if (tweens != string.Empty) Engine.Print("tweens playing: " + tweens);
+		Engine.Print("textures: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<UITexture>().Select(t => t.name + " " + t.width + "x" + t.height + (t.enabled ? "" : " off"))));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.text != string.Empty) Engine.Print("label " + label.name + ": " + label.text.Replace("\n", " "));
 	}

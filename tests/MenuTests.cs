@@ -279,4 +279,16 @@ public class MenuTests
 		}
 		Assert.Empty(player.States());
 	}
+
+	// 27. Effects
+
+	[Fact]
+	public void MainMenuEffectsFitTheScreenAndTheLightFlickers()
+	{
+		PlayerRun player = new PlayerRun();
+		player.Run("state", "wait 2", "state", "wait 0.5", "state");
+		Assert.Contains("textures: Background 1024x384, Title 300x100, Light 100x100\n", player.States()[0]);
+		Assert.Contains("Light 100x100 off", player.States()[1]);
+		Assert.DoesNotContain("Light 100x100 off", player.States()[2]);
+	}
 }
