@@ -207,7 +207,7 @@ public class SetController : OneController {
 					if(door != null)	{
 						doorindex = levelDoorObjects.IndexOf(door);
 						
-						if(!levelDoorObjects[doorindex].levelProperties[levelDoorsIds[doorindex]].open || door.connection.room != cameraController.CharacterRoom()) {
+						if(!door.levelProperties[levelDoorsIds[doorindex]].open || door.connection.room != cameraController.CharacterRoom()) {
 							action = ActionType.Error;
 						} else{
 							action = ActionType.Door;
