@@ -84,8 +84,12 @@ public static class LevelScenes
 		b.connection = a;
 	}
 
-	static GameObject Occupant(int id)
+	/// <summary>
+	/// The prefab vilianN, made once and kept as an asset across scene loads.
+	/// </summary>
+	static void Occupant(int id)
 	{
+		if (Resources.Assets.ContainsKey("vilian" + id)) return;
 		GameObject prefab = Thing("vilian" + id, null, 0, 0, 0);
 		Engine.MakeAsset(prefab);
 		prefab.SetActive(false);
@@ -95,7 +99,6 @@ public static class LevelScenes
 		Add<Zzz>(zzz);
 		Thing("body", prefab, 0, 0, 0);
 		Resources.Assets["vilian" + id] = prefab;
-		return prefab;
 	}
 
 	static void Level(int set)
@@ -297,11 +300,12 @@ public static class LevelScenes
 		CharacterController character = controllers.GetComponent<CharacterController>();
 		CameraController camera = controllers.GetComponent<CameraController>();
 		Animator animator = character.character.GetComponent<Animator>();
+		GameObject ventExit = GameObject.Find("ventExit"), blink = GameObject.Find("blink");
 		Engine.Print("inventory: " + string.Join(" ", set.inventoryIds) + "  pulsing slots:" + string.Concat(Enumerable.Range(0, 6)
-			.Where(i => GameObject.Find("Slot" + i) != null && GameObject.Find("Slot" + i).GetComponent<TweenScale>().enabled).Select(i => " " + i)));
+			.Where(i => GameObject.Find("Slot" + i)?.GetComponent<TweenScale>().enabled == true).Select(i => " " + i)));
 		Engine.Print("locked rooms:" + string.Concat(Enumerable.Range(1, 6).Where(i => GameObject.Find("lock" + i) != null).Select(i => " " + i))
-			+ (GameObject.Find("ventExit") != null ? "  vent exit at " + (Vector2)GameObject.Find("ventExit").transform.position : "")
-			+ (GameObject.Find("blink") != null ? "  blink at " + (Vector2)GameObject.Find("blink").transform.position : ""));
+			+ (ventExit != null ? "  vent exit at " + (Vector2)ventExit.transform.position : "")
+			+ (blink != null ? "  blink at " + (Vector2)blink.transform.position : ""));
 		Engine.Print(string.Format("hero: room {0} at {1}{2}{3}{4} animation {5}", camera.CharacterRoom(), (Vector2)character.Position,
 			character.isVenting ? " venting" : "", character.character.GetComponent<Renderer>().enabled ? "" : " hidden",
 			character.isCought ? " caught" : "", animator.runtimeAnimatorController ? animator.runtimeAnimatorController.name : "-"));
@@ -313,10 +317,13 @@ public static class LevelScenes
 		if (arrow.gameObject.activeSelf) Engine.Print("hint arrow at " + (Vector2)arrow.position);
 		CustomScriptController custom = controllers.GetComponent<CustomScriptController>();
 		Engine.Print("camera at " + (Vector2)Camera.main.transform.position + (custom.isVillianCamera ? " following occupant " + custom.intVillian : ""));
-		foreach (SetObject o in set.levelObjects)
+		for (int i = 0; i < set.levelObjects.Count; i++)
+		{
+			SetObject o = set.levelObjects[i];
+			SetObject.BaseObject p = o.levelProperties[set.levelObjectsIds[i]];
 			if (o.gameObject.activeInHierarchy && o.collider2D.enabled)
-				Engine.Print(string.Format("object {0} id {1} {2} at {3}", o.name, o.levelProperties[set.levelObjectsIds[set.levelObjects.IndexOf(o)]].id,
-					o.levelProperties[set.levelObjectsIds[set.levelObjects.IndexOf(o)]].useType, Centre(o.collider2D as BoxCollider2D)));
+				Engine.Print(string.Format("object {0} id {1} {2} at {3}", o.name, p.id, p.useType, Centre(o.collider2D as BoxCollider2D)));
+		}
 		foreach (DoorObject d in set.doorObjects)
 			if (d.collider2D.enabled && d.levelProperties.Any(l => l.levelId == LevelsController.currentLevel + 1))
 				Engine.Print(string.Format("door {0} to room {1} at {2}", d.name, d.room, Centre(d.collider2D as BoxCollider2D)));

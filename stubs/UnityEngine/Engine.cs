@@ -40,7 +40,7 @@ namespace UnityEngine
 		private static readonly List<Component> components = new List<Component>();
 		private static readonly List<CoroutineState> coroutines = new List<CoroutineState>();
 		private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-		private static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		public static bool QuitRequested { get { return quit; } }
 
@@ -312,12 +312,11 @@ namespace UnityEngine
 
 		private static MethodInfo FindMessage(Type type, string message)
 		{
-			string key = type.FullName + ":" + message;
 			MethodInfo method;
-			if (messages.TryGetValue(key, out method)) return method;
+			if (messages.TryGetValue((type, message), out method)) return method;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && method == null; t = t.BaseType)
 				method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			messages[key] = method;
+			messages[(type, message)] = method;
 			return method;
 		}
 
