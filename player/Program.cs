@@ -120,6 +120,8 @@ public static class Program
 		string tweens = string.Join(" ", UnityEngine.Object.FindObjectsOfType<UITweener>().Where(t => t.enabled).Select(t => t.name + "." + t.GetType().Name));
 		if (tweens != string.Empty) Engine.Print("tweens playing: " + tweens);
 		Engine.Print("textures: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<UITexture>().Select(t => t.name + " " + t.width + "x" + t.height + (t.enabled ? "" : " off"))));
+		foreach (var button in Engine.GuiButtons)
+			Engine.Print(string.Format("gui button {0:0.##} {1:0.##} {2:0.##} {3:0.##}: {4}", button.Key.x, button.Key.y, button.Key.width, button.Key.height, button.Value.Replace("\n", " ")));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.text != string.Empty) Engine.Print("label " + label.name + ": " + label.text.Replace("\n", " "));
 	}

@@ -258,8 +258,12 @@ public class LevelTests
 	public void MarkerClickFollowsTheOccupantAndTheHerosMarkerComesBack()
 	{
 		PlayerRun player = Opened("Costumes\tAAEAAAD/////AQAAAAAAAAARAQAAAAcAAAAGAgAAAAExBgMAAAABMAkDAAAACQMAAAAJAwAAAAkCAAAACQIAAAAL");
-		player.Run(Play(1, 2, "gui 480 670", "wait 1", "state", "gui 480 40", "wait 1"));
-		Assert.Contains("following occupant 0", player.Output);
+		player.Run(Play(1, 2));
+		string occupant = player.GuiButtons()[0];
+		player.Run(Play(1, 2, occupant, "wait 1"));
+		Assert.EndsWith("following occupant 0", player.Last("camera at"));
+		string hero = player.GuiButtons()[0];
+		player.Run(Play(1, 2, occupant, "wait 1", hero, "wait 1"));
 		Assert.DoesNotContain("following", player.Last("camera at"));
 	}
 

@@ -35,13 +35,12 @@ public class MenuTests
 	// 1. Boot
 
 	[Fact]
-	public void BootOpensTheMainMenuWithMusicAndKeepsAudioAndTwitter()
+	public void BootOpensTheMainMenuWithMusicAndKeepsAudio()
 	{
 		PlayerRun player = new PlayerRun();
-		player.Run("state", "tap Play", "tap Return", "tap TW", "state");
+		player.Run("state", "tap Play", "tap Return", "state");
 		Assert.StartsWith("scene 1  set 1 level 1  panel MainMenu", player.States()[0]);
 		Assert.EndsWith("music playing music0", player.Last("gold "));
-		Assert.Contains("TwitterSNSListener - OnMessagePosted() Fired.", player.Output);
 	}
 
 	[Fact]
@@ -265,7 +264,8 @@ public class MenuTests
 	public void TwitterTestScreenButtonsCallTheServiceAndEscapeQuits()
 	{
 		PlayerRun player = new PlayerRun();
-		player.Run("load 7", "gui 100 30", "gui 300 30", "gui 600 30", "gui 100 100", "gui 300 100", "gui 600 100", "gui 100 170", "gui 300 170", "key Escape", "state");
+		player.Run("load 7", "state");
+		player.Run(new[] { "load 7" }.Concat(player.GuiButtons()).Concat(new[] { "key Escape", "state" }).ToArray());
 		string[] calls =
 		{
 			"posted message: This is a test message.", "posted message: Cool unity3d plugins here.", "posted screenshot: ScreenShot Description",

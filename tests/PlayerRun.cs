@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -49,6 +50,19 @@ public sealed class PlayerRun
 	public string[] States()
 	{
 		return ("\n" + Output).Split(new[] { "\nscene " }, StringSplitOptions.None).Skip(1).Select(b => "scene " + b).ToArray();
+	}
+
+	/// <summary>
+	/// The buttons that the last state block lists as drawn by the immediate-mode GUI, in the order
+	/// drawn, each as the gui command that clicks its centre.
+	/// </summary>
+	public string[] GuiButtons()
+	{
+		return States().Last().Split('\n').Where(l => l.StartsWith("gui button ")).Select(l =>
+		{
+			float[] rect = l.Substring(11, l.IndexOf(':') - 11).Split(' ').Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+			return string.Format(CultureInfo.InvariantCulture, "gui {0} {1}", rect[0] + rect[2] / 2, rect[1] + rect[3] / 2);
+		}).ToArray();
 	}
 
 	/// <summary>

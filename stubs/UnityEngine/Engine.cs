@@ -27,6 +27,12 @@ namespace UnityEngine
 		/// </summary>
 		public static TextWriter Out = Console.Out;
 
+		/// <summary>
+		/// The buttons that GUI.Button drew in the last frame's OnGUI, with their rects (y from the
+		/// top) and texts.
+		/// </summary>
+		public static readonly List<KeyValuePair<Rect, string>> GuiButtons = new List<KeyValuePair<Rect, string>>();
+
 		internal static bool building;
 		internal static int pendingLevel = -1;
 		internal static bool quit;
@@ -96,6 +102,7 @@ namespace UnityEngine
 				if (Running(mb) && mb.started) Send(mb, "Update");
 			foreach (CoroutineState c in coroutines.ToArray())
 				if (coroutines.Contains(c) && c.Ready()) Step(c);
+			GuiButtons.Clear();
 			foreach (MonoBehaviour mb in Behaviours())
 				if (Running(mb)) Send(mb, "OnGUI");
 

@@ -176,10 +176,12 @@ namespace UnityEngine
 	public static class GUI
 	{
 		/// <summary>
-		/// True when the pending GUI click (y from the top) lies in the rect.
+		/// Draws the button, kept for the frame, and is true when the pending GUI click (y from the
+		/// top) lies in the rect.
 		/// </summary>
 		public static bool Button(Rect position, string text)
 		{
+			Engine.GuiButtons.Add(new KeyValuePair<Rect, string>(position, text));
 			return Engine.guiClick.HasValue && position.Contains(Engine.guiClick.Value);
 		}
 
