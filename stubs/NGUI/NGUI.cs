@@ -79,7 +79,7 @@ public class UIScrollView : MonoBehaviour
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Style style = Style.Once;
 	public float duration = 1f;
@@ -97,7 +97,6 @@ public abstract class UITweener : MonoBehaviour
 	void Update()
 	{
 		factor += direction * (duration > 0f ? Time.unscaledDeltaTime / duration : 1f);
-		if (style == Style.Loop && factor > 1f) factor -= 1f;
 		if (style == Style.PingPong && (factor > 1f || factor < 0f))
 		{
 			factor = Mathf.Clamp01(factor);

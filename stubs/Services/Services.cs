@@ -6,12 +6,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Billing: a purchase is recorded and answered unpaid, so nothing is ever credited.
+/// Billing: a purchase is printed and answered unpaid, so nothing is ever credited.
 /// </summary>
 public class GoogleIAB
 {
 	private static GoogleIAB instance;
-	public readonly List<string> purchases = new List<string>();
 
 	public static GoogleIAB Instance()
 	{
@@ -20,7 +19,6 @@ public class GoogleIAB
 
 	public void Purchase(string product)
 	{
-		purchases.Add(product);
 		Engine.Print("GoogleIAB: purchase of " + product + " answered: not paid");
 	}
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public int sortingOrder;
 
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public virtual Bounds bounds { get { return new Bounds(); } }
 	}
 
 	public class SpriteRenderer : Renderer
@@ -18,17 +18,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Sprite sprite;
 
-		/// <summary>
-		/// The sprite's top-left corner sits at the transform's position.
-		/// </summary>
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 size = sprite == null ? Vector3.zero : sprite.bounds.size;
-				return new Bounds(transform.position + new Vector3(size.x / 2, -size.y / 2, 0), size);
-			}
-		}
+		public override Bounds bounds { get { return sprite == null ? new Bounds() : sprite.bounds; } }
 	}
 
 	public class Sprite : Object
@@ -44,7 +34,7 @@ namespace UnityEngine
 			Sprite s = new Sprite();
 			s.name = name;
 			s.rect = new Rect(0, 0, width, height);
-			s.bounds = new Bounds(Vector3.zero, new Vector3(width / pixelsPerUnit, height / pixelsPerUnit, 0));
+			s.bounds.size = new Vector3(width / pixelsPerUnit, height / pixelsPerUnit, 0);
 			return s;
 		}
 	}
@@ -100,7 +90,6 @@ namespace UnityEngine
 	{
 		public Vector2 point;
 		public Transform transform;
-		public Collider2D collider;
 	}
 
 	public static class Physics2D
@@ -116,7 +105,7 @@ namespace UnityEngine
 				if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0)
 					continue;
 				if (c.Holds(origin))
-					return new RaycastHit2D { point = origin, transform = c.transform, collider = c };
+					return new RaycastHit2D { point = origin, transform = c.transform };
 			}
 			return new RaycastHit2D();
 		}
@@ -128,9 +117,8 @@ namespace UnityEngine
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1;
-		public string state = string.Empty;
 
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName) { }
 	}
 
 	public class AudioClip : Object { }

@@ -38,7 +38,7 @@ namespace UnityEngine
 		internal static bool quit;
 		internal static int frameCount;
 		internal static Vector3 mousePosition;
-		internal static bool mouseDown, mouseUp, mouseHeld;
+		internal static bool mouseDown, mouseUp;
 		internal static KeyCode? keyDown;
 		internal static Vector2? guiClick;
 
@@ -130,7 +130,7 @@ namespace UnityEngine
 		public static void MouseDown(Vector3 screen)
 		{
 			mousePosition = screen;
-			mouseDown = mouseHeld = true;
+			mouseDown = true;
 		}
 
 		public static void MouseMove(Vector3 screen)
@@ -142,7 +142,6 @@ namespace UnityEngine
 		{
 			mousePosition = screen;
 			mouseUp = true;
-			mouseHeld = false;
 		}
 
 		public static void KeyDown(KeyCode key)

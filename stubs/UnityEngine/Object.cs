@@ -94,7 +94,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -288,14 +287,11 @@ namespace UnityEngine
 		}
 
 		public Renderer renderer { get { return ownerObject.renderer; } }
-		public Collider collider { get { return ownerObject.collider; } }
 		public Collider2D collider2D { get { return ownerObject.collider2D; } }
 
 		public bool CompareTag(string t) { return ownerObject.CompareTag(t); }
 		public T GetComponent<T>() where T : Component { return ownerObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return ownerObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return ownerObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { ownerObject.SendMessage(methodName); }
 
 		internal virtual void ResetForClone() { destroyed = false; }
 	}
@@ -346,7 +342,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>

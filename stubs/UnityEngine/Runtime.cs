@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.mouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && Engine.mouseHeld; }
 		public static bool GetKeyDown(KeyCode key) { return Engine.keyDown == key; }
 	}
 
@@ -34,7 +33,7 @@ namespace UnityEngine
 		public static int height = 720;
 	}
 
-	public enum SystemLanguage { Unknown, English, Russian, Ukrainian, German, French, Italian, Spanish, Chinese, Japanese }
+	public enum SystemLanguage { English, Russian, Ukrainian, German, French, Italian, Spanish, Japanese }
 
 	public static class Application
 	{
@@ -193,21 +192,16 @@ namespace UnityEngine
 
 	/// <summary>
 	/// A download. The machine has no network, so only file:// addresses are read; any other
-	/// address ends at once with an error and no bytes.
+	/// address gives no bytes.
 	/// </summary>
 	public class WWW
 	{
 		public byte[] bytes = new byte[0];
-		public string error;
 
 		public WWW(string url)
 		{
 			if (url.StartsWith("file://") && File.Exists(url.Substring(7)))
 				bytes = File.ReadAllBytes(url.Substring(7));
-			else
-				error = "no network: " + url;
 		}
-
-		public bool isDone { get { return true; } }
 	}
 }
