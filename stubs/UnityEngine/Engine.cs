@@ -235,17 +235,20 @@ namespace UnityEngine
 				if (child.gameObject.activeInHierarchy) Activate(child.gameObject);
 		}
 
+		/// <summary>
+		/// Activates or deactivates an object whose activeInHierarchy may have changed from was.
+		/// </summary>
+		internal static void ActiveChanged(GameObject go, bool was)
+		{
+			bool now = go.activeInHierarchy;
+			if (!was && now) Activate(go);
+			else if (was && !now) Deactivate(go);
+		}
+
 		internal static void Deactivate(GameObject go)
 		{
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
-			{
-				StopCoroutines(mb);
-				if (mb.enableSent)
-				{
-					mb.enableSent = false;
-					Send(mb, "OnDisable");
-				}
-			}
+				Disable(mb);
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObject.activeSelf) Deactivate(child.gameObject);
 		}
@@ -263,15 +266,7 @@ namespace UnityEngine
 			{
 				Component c = (Component)obj;
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null)
-				{
-					StopCoroutines(mb);
-					if (mb.enableSent)
-					{
-						mb.enableSent = false;
-						Send(mb, "OnDisable");
-					}
-				}
+				if (mb != null) Disable(mb);
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 				components.Remove(c);
@@ -288,6 +283,19 @@ namespace UnityEngine
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			roots.Remove(go);
 			go.destroyed = true;
+		}
+
+		/// <summary>
+		/// Stops a behaviour's coroutines and sends OnDisable if it was sent OnEnable.
+		/// </summary>
+		private static void Disable(MonoBehaviour mb)
+		{
+			StopCoroutines(mb);
+			if (mb.enableSent)
+			{
+				mb.enableSent = false;
+				Send(mb, "OnDisable");
+			}
 		}
 
 		/// <summary>

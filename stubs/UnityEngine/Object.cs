@@ -128,9 +128,7 @@ namespace UnityEngine
 			if (value == activeSelfFlag) return;
 			bool was = activeInHierarchy;
 			activeSelfFlag = value;
-			bool now = activeInHierarchy;
-			if (!was && now) Engine.Activate(this);
-			else if (was && !now) Engine.Deactivate(this);
+			Engine.ActiveChanged(this, was);
 		}
 
 		public T GetComponent<T>() where T : Component
@@ -326,9 +324,7 @@ namespace UnityEngine
 				bool was = gameObject.activeInHierarchy;
 				SetParentLocal(value);
 				position = world;
-				bool now = gameObject.activeInHierarchy;
-				if (!was && now) Engine.Activate(gameObject);
-				else if (was && !now) Engine.Deactivate(gameObject);
+				Engine.ActiveChanged(gameObject, was);
 			}
 		}
 
