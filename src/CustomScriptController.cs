@@ -269,7 +269,7 @@ public class CustomScriptController : OneController {
 			} else if (LevelsController.currentLevel==3 && id==5 ){
 				viliansController.Release(0);
 				isDisk=true;
-			} else if (LevelsController.currentLevel==3 && id==9 && !isDisk){
+			} else if (LevelsController.currentLevel==3 && id==9 && isDisk){
 				viliansController.Release(0);
 				villian.vilians[0].vilian.transform.position=cameraController.GetRoomPoint (5);
 				isDisk=false;

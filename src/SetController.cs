@@ -204,7 +204,7 @@ public class SetController : OneController {
 				//Если попали в двери
 				if(obj == null) {
 					DoorObject door = hit.transform.GetComponent<DoorObject>();
-					if(door != null)	{
+					if(door != null && levelDoorObjects.Contains(door))	{
 						doorindex = levelDoorObjects.IndexOf(door);
 						
 						if(!door.levelProperties[levelDoorsIds[doorindex]].open || door.connection.room != cameraController.CharacterRoom()) {

@@ -80,6 +80,7 @@ public class SetSwipe : MonoBehaviour
         SoundController.PlaySound(11);
         yield return new WaitForSeconds(0.4f);
         lockSet.gameObject.SetActive(false);
+        sets[LevelsController.currentLevels - 1].GetComponent<UIButton>().enabled = true;
         yield return new WaitForSeconds(1.1f);
         effect.SetActive(false);
     }

@@ -8,8 +8,8 @@ public class TimeController : MonoBehaviour
 
 	void Update()
 	{
-		// When time runs out the game is paused and the Busted panel replaces the current one.
-		// This branch runs again on every frame while the timer stays expired.
+		// When time runs out the game is paused and the Busted panel replaces the current one, once:
+		// the controller then stops, so the panel's tween can play.
 		if (LevelsController.startTime - Time.timeSinceLevelLoad <= 0)
 		{
 			Time.timeScale = 0;
@@ -20,6 +20,7 @@ public class TimeController : MonoBehaviour
 			TweenScale tween = UIController.current.gameObject.GetComponentInChildren<TweenScale>();
 			tween.ResetToBeginning();
 			tween.enabled = true;
+			enabled = false;
 		}
 		else
 		{

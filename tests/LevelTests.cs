@@ -104,6 +104,11 @@ public class LevelTests
 		player.Run(Play(1, 2, "click 19 -11", "wait 3.5", "state", "wait 2"));
 		Assert.Contains("hidden", player.Output);
 		Assert.Equal("hero: room 2 at (21.00, -13.60) animation Hero0/CharacterIdle2", player.Last("hero:"));
+
+		// Level 2 has no entry for the door to room 4: a click there only walks the hero.
+		player.Run(Play(1, 2, "click 1.5 -11", "wait 5"));
+		Assert.DoesNotContain("Exception", player.Output);
+		Assert.Equal("hero: room 1 at (1.50, -11.00) animation Hero0/CharacterIdle2", player.Last("hero:"));
 	}
 
 	[Fact]
@@ -242,6 +247,11 @@ public class LevelTests
 		player.Run(Play(3, 4, "wait 10", "click 7 -10.5", "wait 36"));
 		Assert.Equal("occupant vilian1(Clone): room 4", player.Last("occupant vilian1"));
 		player.Run(Play(3, 4, "wait 49"));
+		Assert.Equal("occupant vilian1(Clone): room 5", player.Last("occupant vilian1"));
+
+		// After the drawer (id 5), the diamond (id 9) sends the occupant to room 5.
+		player.Run(Play(3, 4, ToGlass.Concat(new[] { "click 53 -10.5", "wait 3" }).ToArray()));
+		Assert.Equal("Complete", player.Field("panel"));
 		Assert.Equal("occupant vilian1(Clone): room 5", player.Last("occupant vilian1"));
 	}
 
