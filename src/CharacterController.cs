@@ -342,18 +342,18 @@ public class CharacterController : OneController
 		
 		if (right)
 		{
-			PlayAnimation(FIGHT);
+			PlayAnimation(COUGHT);
 		}
 		else
 		{
-			PlayAnimation(FIGHT);
+			PlayAnimation(COUGHT);
 		}
 	}
 	
 	public void PlayFight()
 	{
 		action = SetController.ActionType.Error;
-		PlayAnimation(COUGHT);
+		PlayAnimation(FIGHT);
 	}
 
     public void PlayTP()

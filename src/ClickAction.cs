@@ -77,7 +77,7 @@ public class ClickAction : MonoBehaviour
 	/// Indexed by UIController.isRu, so this array must have one entry for each of the six language
 	/// values, 0 to 5, in the same order.
 	/// </summary>
-	string[] buy = new[]{"Buy", "Купить", "Kaufen", "Acheter", "Buy", "Comprar"};
+	string[] buy = new[]{"Buy", "Купить", "Kaufen", "Acheter", "Compra", "Comprar"};
 
 	/// <summary>
 	/// Клик по звуку

@@ -348,6 +348,7 @@ public class HintController : OneController
                                     // The door hint passes id 0 and withId 0, so the camera only
                                     // frames the door and is not told about any item pairing.
                                     CameraHint(setController.doorObjects[j].gameObject, 0,0);
+                                    StopAllCoroutines();
                                     StartCoroutine(HintVisible());
                                     return;
                                 }

@@ -151,7 +151,7 @@ public class SwipeAction : MonoBehaviour
 									{
 										"Einen Schwan aus dem Badezimmer stehlen",
 										"Die Lampe im Theater stehlen",
-										"Matroschka von dem Geheimversteck der Bibliothek stehlen", "",
+										"Matroschka von dem Geheimversteck der Bibliothek stehlen", "Eine Perle aus dem Laden entführen",
 										"Skarabäus von dem Geheimversteck in der Halle stehlen",
 										"Den Sextanten am Schiff im Bad stehlen",
 										"Eine Statuette von dem Geheimversteck der Bibliothek stehlen",
@@ -427,6 +427,9 @@ public class SwipeAction : MonoBehaviour
 	/// </summary>
 	public IEnumerator animationEffect()
 	{
+		// A level that is still locked has nothing to unlock.
+		if (!UIController.levelOpen[LevelsController.currentLevels - 1, LevelsController.currentLevel])
+			yield break;
 		yield return new WaitForSeconds(0.5f);
 		// prevLevel is moved up before anything is shown, so re-enabling during the wait does not
 		// start the effect a second time.

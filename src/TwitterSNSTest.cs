@@ -69,9 +69,14 @@ public class TwitterSNSTest : MonoBehaviour {
 	IEnumerator LoadImageFromWeb (string url)
 	{
 		WWW www = new WWW(url);
-		// Waits until the download ends; the bytes go on to PostImage even when the request
-		// failed.
+		// Waits until the download ends; a failed request posts nothing.
 		yield return www;
+		
+		if (www.error != null)
+		{
+			Debug.Log("LoadImageFromWeb: " + www.error);
+			yield break;
+		}
 		
 		byte[] imgBytes = www.bytes;
 		TwitterSNS.Instance ().PostImage (imgBytes, "Image description");

@@ -269,7 +269,7 @@ public class MenuTests
 		string[] calls =
 		{
 			"posted message: This is a test message.", "posted message: Cool unity3d plugins here.", "posted screenshot: ScreenShot Description",
-			"image not posted: empty", "TwitterSNS: followed ", "TwitterSNS: signed in", "TwitterSNS: signed out", "IsUserLoggedIn(): False"
+			"LoadImageFromWeb: cannot read http://", "TwitterSNS: followed ", "TwitterSNS: signed in", "TwitterSNS: signed out", "IsUserLoggedIn(): False"
 		};
 		int at = 0;
 		foreach (string call in calls)

@@ -192,16 +192,19 @@ namespace UnityEngine
 
 	/// <summary>
 	/// A download. The machine has no network, so only file:// addresses are read; any other
-	/// address gives no bytes.
+	/// address gives no bytes and an error.
 	/// </summary>
 	public class WWW
 	{
 		public byte[] bytes = new byte[0];
+		public string error;
 
 		public WWW(string url)
 		{
 			if (url.StartsWith("file://") && File.Exists(url.Substring(7)))
 				bytes = File.ReadAllBytes(url.Substring(7));
+			else
+				error = "cannot read " + url;
 		}
 	}
 }
