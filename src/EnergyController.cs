@@ -20,6 +20,7 @@ public class EnergyController : MonoBehaviour
 			int second = (int)((savedTime - System.DateTime.Now.Ticks) / 10000000);
 			if (second < 0) {
 				savedTime = System.DateTime.Now.Ticks;
+				second = 0;
 			}
 
 			energyTime.text = ToStringTime(second);
