@@ -80,14 +80,18 @@ public class InputController : OneController {
         isRoomChanging = false;
     }
     
-    public void CreatePath(Vector2 hit, SetController.ActionType action = SetController.ActionType.None, Vector3 direction = new Vector3()) {
+    /// <summary>
+    /// Starts the walk to hit and tells whether it started; a target the rules below refuse gives
+    /// false.
+    /// </summary>
+    public bool CreatePath(Vector2 hit, SetController.ActionType action = SetController.ActionType.None, Vector3 direction = new Vector3()) {
         // The lamp in room 2 walks to a fixed point and skips the room checks below.
         if(action == SetController.ActionType.Lamp && cameraController.CharacterRoom() == 2) {
             points.Clear();
             points.Add(new Vector3(26.46f, -6.1f, 0));
             characterController.character.GetComponent<Renderer>().enabled = true;
             characterController.MoveToPoint(points, action, direction);
-            return;
+            return true;
         }
         
         // On level 2, room 6, taps at x 46 or less are ignored while set_2_0005_23 is inactive or
@@ -97,7 +101,7 @@ public class InputController : OneController {
                 if(setController.objects[i].name == "set_2_0005_23") {
                     if(!setController.objects[i].gameObject.activeSelf || !setController.objects[i].GetComponent<Renderer>().enabled) {
                         if(hit.x <= 46) {
-                            return;
+                            return false;
                         }
                     }
                 }
@@ -105,7 +109,7 @@ public class InputController : OneController {
         }
         
         if(cameraController.CharacterRoom() != cameraController.CharacterRoom(hit)) {
-            return;
+            return false;
         }
         polygonCollider = cameraController.GetRoomCollider();
         
@@ -158,5 +162,6 @@ public class InputController : OneController {
         
         characterController.character.GetComponent<Renderer>().enabled = true;
         characterController.MoveToPoint(points, action, direction);
+        return true;
     }
 }

@@ -225,17 +225,20 @@ public class SetController : OneController {
 					return;
 				}
 				
+				int walkingTo = index;
 				index = levelObjects.IndexOf(obj);
 				
 				if(CameraController.isHint && LevelsController.currentLevels == 1 && LevelsController.currentLevel == 0) {
 					// During the first-level hint only the hinted object reacts to clicks.
 					if(levelObjects[index].levelProperties[levelObjectsIds[index]].id != cameraController.id) {
+						index = walkingTo;
 						return;
 					}
 				}
 
 
-				CheckAction();
+				// A click that starts no walk leaves the action on the object the character walks to.
+				if(!CheckAction()) index = walkingTo;
 				if(CameraController.isHint) {
 					// Outside the first level of set 1, any click on an object dismisses the hint
 					// and resumes time; on that level Action does it on arrival.
@@ -279,7 +282,7 @@ public class SetController : OneController {
 	}
 
 	// Проверяем какое действие выполненить с объектом
-	void CheckAction(){
+	bool CheckAction(){
 		switch(levelObjects[index].levelProperties [levelObjectsIds[index]].useType){
 		case SetObject.BaseObject.UseType.Venting:
 			action = ActionType.Venting;
@@ -323,9 +326,9 @@ public class SetController : OneController {
 		// Objects drawn above sorting order 5 get the scaled path point as their look-at target
 		// instead of their own position.
 		if(levelObjects[index].renderer && levelObjects[index].renderer.sortingOrder > 5){
-			inputController.CreatePath(levelObjects[index].levelProperties[levelObjectsIds[index]].pathPoint + new Vector3(10.66f, 0, 0), action, (levelObjects[index].levelProperties[levelObjectsIds[index]].pathPoint + new Vector3(10.66f, 0, 0)) * 1.1f);
+			return inputController.CreatePath(levelObjects[index].levelProperties[levelObjectsIds[index]].pathPoint + new Vector3(10.66f, 0, 0), action, (levelObjects[index].levelProperties[levelObjectsIds[index]].pathPoint + new Vector3(10.66f, 0, 0)) * 1.1f);
 		} else {
-			inputController.CreatePath(levelObjects[index].levelProperties[levelObjectsIds[index]].pathPoint + new Vector3(10.66f, 0, 0), action, levelObjects[index].transform.position);
+			return inputController.CreatePath(levelObjects[index].levelProperties[levelObjectsIds[index]].pathPoint + new Vector3(10.66f, 0, 0), action, levelObjects[index].transform.position);
 		}
 	}
 	

@@ -77,6 +77,15 @@ public class LevelTests
 		Assert.StartsWith("inventory: 1 ", player.Last("inventory:"));
 		Assert.DoesNotContain("object newspaper", player.Output.Substring(player.Output.LastIndexOf("inventory:")));
 
+		// A click that starts no walk (an object in another room, or on level 1 one the hint does
+		// not point at) leaves the take to the newspaper the hero walks to.
+		player.Run(Play(1, 2, "click 4 -10.5", "wait 0.5", "click 28.5 -10.5", "wait 4"));
+		Assert.DoesNotContain("Exception", player.Output);
+		Assert.StartsWith("inventory: 1 ", player.Last("inventory:"));
+		player.Run(Play(1, 1, "tap Ok", "click 4 -10.5", "wait 0.3", "click 7 -10.5", "wait 4"));
+		Assert.StartsWith("inventory: 1 ", player.Last("inventory:"));
+		Assert.Contains("object drawer", player.Output.Substring(player.Output.LastIndexOf("inventory:")));
+
 		player.Run(Play(1, 8, "click 13 -10.5", "wait 3", "click 16 -10.5", "wait 3"));
 		Assert.StartsWith("inventory: 201 ", player.Last("inventory:"));
 	}
