@@ -326,6 +326,7 @@ public class SwipeAction : MonoBehaviour
 
 		// The wobble only hands input back once releaseRotation runs, so touches stay blocked
 		// until then.
+		iTouchStateFlag = 2;
 		StartCoroutine(releaseRotation());
 	}
 
