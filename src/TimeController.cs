@@ -8,8 +8,8 @@ public class TimeController : MonoBehaviour
 
 	void Update()
 	{
-		// When time runs out the game is paused and the Busted panel replaces the current one, once:
-		// the controller then stops, so the panel's tween can play.
+		// When time runs out the game is paused and the Busted panel replaces the current one. The
+		// controller then stops, so the switch is made once and the panel's tween can play.
 		if (LevelsController.startTime - Time.timeSinceLevelLoad <= 0)
 		{
 			Time.timeScale = 0;
