@@ -389,11 +389,8 @@ public class SetController : OneController {
 		// uses it is opaque and clickable.
 		if(LevelsController.currentLevels == 3 && LevelsController.currentLevel == 2 && levelObjects[index].levelProperties[levelObjectsIds[index]].id >= 30) {
 			SpriteRenderer boomSprite = levelObjects[boomId].GetComponent<SpriteRenderer>();
-			float t0 = 1;
-			float t1 = 1;
-			float t2 = 1;
-						boomSprite.color = new Color(t0, t1, t2, levelObjects[boomId].GetComponent<SpriteRenderer>().color.a + 0.1f);
-			if(levelObjects[boomId].GetComponent<SpriteRenderer>().color.a >= 1) {
+			boomSprite.color = new Color(1, 1, 1, boomSprite.color.a + 0.1f);
+			if(boomSprite.color.a >= 1) {
 				levelObjects[boomId].collider2D.enabled = true;
 			}
 		}
@@ -603,9 +600,9 @@ public class SetController : OneController {
 			UIController.current = UIController.GetPanel(PanelType.Type.Complete);
 			UIController.current.gameObject.SetActive(true);
 
-			TweenScale tuene = UIController.current.gameObject.GetComponentInChildren<TweenScale>();
-			tuene.ResetToBeginning();
-			tuene.enabled = true;
+			TweenScale tween = UIController.current.gameObject.GetComponentInChildren<TweenScale>();
+			tween.ResetToBeginning();
+			tween.enabled = true;
 		}
 	}
 
