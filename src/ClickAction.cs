@@ -61,7 +61,7 @@ public class ClickAction : MonoBehaviour
 	/// <summary>
 	/// Контроллер в уровне
 	/// </summary>
-	private HintController setController;
+	private HintController hintController;
 
 	/// <summary>
 	/// Позиция tween
@@ -363,7 +363,7 @@ public class ClickAction : MonoBehaviour
 			TweenPosition tween = UIController.current.transform.GetChild(0).GetComponent<TweenPosition>();
 			// The buttons slide from twice the remembered x to the remembered x. Play reverses
 			// this to slide them out.
-			tween.@from = new Vector3(tweenX * 2, 0, 0);
+			tween.from = new Vector3(tweenX * 2, 0, 0);
 			tween.to = new Vector3(tweenX, 0, 0);
 			tween.ResetToBeginning();
 			tween.enabled = true;
@@ -377,7 +377,7 @@ public class ClickAction : MonoBehaviour
 
 			//Анимация кнопок
 			TweenPosition tween = UIController.current.transform.GetChild(0).GetComponent<TweenPosition>();
-			tween.@from = new Vector3(tweenX, 0, 0);
+			tween.from = new Vector3(tweenX, 0, 0);
 			tween.to = new Vector3(tweenX * 2, 0, 0);
 			tween.ResetToBeginning();
 			tween.enabled = true;
@@ -446,7 +446,7 @@ public class ClickAction : MonoBehaviour
 
 				//Анимация кнопок
 				TweenPosition tween = UIController.current.transform.GetChild(0).GetComponent<TweenPosition>();
-				tween.@from = new Vector3(tweenX * 2, 0, 0);
+				tween.from = new Vector3(tweenX * 2, 0, 0);
 				tween.to = new Vector3(tweenX, 0, 0);
 				tween.ResetToBeginning();
 				tween.enabled = true;
@@ -498,11 +498,11 @@ public class ClickAction : MonoBehaviour
 			}
 
 			//Подсказка tween
-			if (setController == null)
+			if (hintController == null)
 			{
-				setController = GameObject.Find("_Controllers").GetComponent<HintController>();
+				hintController = GameObject.Find("_Controllers").GetComponent<HintController>();
 			}
-			setController.GetHintObject();
+			hintController.GetHintObject();
 			
 			UIController.Save();
 		}
