@@ -560,38 +560,38 @@ public class ClickAction : MonoBehaviour
 			// value indexes the buy array.
 			switch (UIController.isRu)
 			{
-				case 0:
-					UIController.isRu = 1;
+				case SMController.ENG:
+					UIController.isRu = SMController.RU;
 					langRu.SetActive(true);
 					Localization.language  = "Russian";
 					break;
 
-				case 1:
-					UIController.isRu = 2;
+				case SMController.RU:
+					UIController.isRu = SMController.DE;
 					langDe.SetActive(true);
 					Localization.language  = "DE";
 					break;
 
-				case 2:
-					UIController.isRu = 3;
+				case SMController.DE:
+					UIController.isRu = SMController.FR;
 					langFr.SetActive(true);
 					Localization.language  = "FT";
 					break;
 
-				case 3:
-					UIController.isRu = 4;
+				case SMController.FR:
+					UIController.isRu = SMController.IT;
 					langIt.SetActive(true);
 					Localization.language  = "IT";
 					break;
 
-				case 4:
-					UIController.isRu = 5;
+				case SMController.IT:
+					UIController.isRu = SMController.SP;
 					langSp.SetActive(true);
 					Localization.language  = "SP";
 					break;
 
-				case 5:
-					UIController.isRu = 0;
+				case SMController.SP:
+					UIController.isRu = SMController.ENG;
 					langEng.SetActive(true);
 					Localization.language  = "English";
 					break;
