@@ -74,8 +74,8 @@ public class ClickAction : MonoBehaviour
 	public static GameObject twitterButton;
 
 	/// <summary>
-	/// Indexed by UIController.isRu, so this array must have one entry for each of the six language
-	/// values, 0 to 5, in the same order.
+	/// Indexed by UIController.language, so this array must have one entry for each of the six
+	/// language values, 0 to 5, in the same order.
 	/// </summary>
 	string[] buy = new[]{"Buy", "Купить", "Kaufen", "Acheter", "Compra", "Comprar"};
 
@@ -123,12 +123,12 @@ public class ClickAction : MonoBehaviour
 			}
 			
 			// With no hints left, the button shows the localized "Buy" text instead of a count.
-			transform.GetChild(0).GetComponent<UILabel>().text = "?\n" + (UIController.hintCount > 0 ? UIController.hintCount.ToString() : buy[UIController.isRu]);
+			transform.GetChild(0).GetComponent<UILabel>().text = "?\n" + (UIController.hintCount > 0 ? UIController.hintCount.ToString() : buy[UIController.language]);
 		}
 
 		if (action == ActionType.ShopHint)
 		{
-			transform.GetChild(0).GetComponent<UILabel>().text = (UIController.hintCount > 0) ? UIController.hintCount.ToString() : buy[UIController.isRu];
+			transform.GetChild(0).GetComponent<UILabel>().text = (UIController.hintCount > 0) ? UIController.hintCount.ToString() : buy[UIController.language];
 		}
 
 		//Сновка твиттер скриншота
@@ -478,7 +478,7 @@ public class ClickAction : MonoBehaviour
 			{
 				UIController.levelHint[LevelsController.currentLevels - 1, LevelsController.currentLevel] = true;
 				UIController.hintCount--;
-				transform.GetChild(0).GetComponent<UILabel>().text = "?\n" + (UIController.hintCount > 0 ? UIController.hintCount.ToString() : buy[UIController.isRu]);
+				transform.GetChild(0).GetComponent<UILabel>().text = "?\n" + (UIController.hintCount > 0 ? UIController.hintCount.ToString() : buy[UIController.language]);
 			}
 
 			//Переход в магазин
@@ -556,42 +556,42 @@ public class ClickAction : MonoBehaviour
 			langFr.SetActive(false);
 			langIt.SetActive(false);
 
-			// Each click cycles to the next language, from 0 through 5 and back to 0. The isRu
+			// Each click cycles to the next language, from 0 through 5 and back to 0. The language
 			// value indexes the buy array.
-			switch (UIController.isRu)
+			switch (UIController.language)
 			{
 				case SMController.ENG:
-					UIController.isRu = SMController.RU;
+					UIController.language = SMController.RU;
 					langRu.SetActive(true);
 					Localization.language  = "Russian";
 					break;
 
 				case SMController.RU:
-					UIController.isRu = SMController.DE;
+					UIController.language = SMController.DE;
 					langDe.SetActive(true);
 					Localization.language  = "DE";
 					break;
 
 				case SMController.DE:
-					UIController.isRu = SMController.FR;
+					UIController.language = SMController.FR;
 					langFr.SetActive(true);
 					Localization.language  = "FT";
 					break;
 
 				case SMController.FR:
-					UIController.isRu = SMController.IT;
+					UIController.language = SMController.IT;
 					langIt.SetActive(true);
 					Localization.language  = "IT";
 					break;
 
 				case SMController.IT:
-					UIController.isRu = SMController.SP;
+					UIController.language = SMController.SP;
 					langSp.SetActive(true);
 					Localization.language  = "SP";
 					break;
 
 				case SMController.SP:
-					UIController.isRu = SMController.ENG;
+					UIController.language = SMController.ENG;
 					langEng.SetActive(true);
 					Localization.language  = "English";
 					break;

@@ -67,15 +67,15 @@ public class CustomScriptController : OneController {
 				Time.timeScale=0;
 				UIController.current = UIController.GetPanel (PanelType.Type.PopUpTutorial);
 				UIController.current.gameObject.SetActive (true);
-				// desc is indexed [language row, message column]. isRu must stay within 0..5,
-				// because there are six rows.
-				label.text=desc[UIController.isRu,3];
+				// desc is indexed [language row, message column]. UIController.language must stay
+				// within 0..5, because there are six rows.
+				label.text=desc[UIController.language,3];
 			} else if (LevelsController.currentLevel==0 && id==1){
 				Time.timeScale=0;
 				custom23.SetActive(true);
 				UIController.current = UIController.GetPanel (PanelType.Type.PopUpTutorial);
 				UIController.current.gameObject.SetActive (true);
-				label.text=desc[UIController.isRu,1];
+				label.text=desc[UIController.language,1];
 			} else if (LevelsController.currentLevel==4 && id==5){
 				intVillian = 0;
 				isVillianCamera = true;
@@ -389,14 +389,14 @@ public class CustomScriptController : OneController {
 			Time.timeScale=0;
 			UIController.current = UIController.GetPanel (PanelType.Type.PopUpTutorial);
 			UIController.current.gameObject.SetActive (true);
-			label.text=desc[UIController.isRu,2];
+			label.text=desc[UIController.language,2];
 		}
 		if (LevelsController.currentLevel==0 && LevelsController.currentLevels==1 && !isOK && LevelsLoader.complete){
 			isOK=true;
 			Time.timeScale=0;
 			UIController.current = UIController.GetPanel (PanelType.Type.PopUpTutorial);
 			UIController.current.gameObject.SetActive (true);
-			label.text=desc[UIController.isRu,0];
+			label.text=desc[UIController.language,0];
 		}
 
 		ViliansController.BaseVilian villian = viliansController.levelsVilians [LevelsController.currentLevel];

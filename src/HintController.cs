@@ -15,8 +15,8 @@ public class HintController : OneController
 	/// </summary>
 	public List<HintObject> hintObjects = new List<HintObject>();
 	/// <summary>
-	/// Hint texts, indexed as [language, set, level]. UIController.isRu selects the language block,
-	/// LevelsController.currentLevels - 1 selects the set, and LevelsController.currentLevel
+	/// Hint texts, indexed as [language, set, level]. UIController.language selects the language
+	/// block, LevelsController.currentLevels - 1 selects the set, and LevelsController.currentLevel
 	/// selects the level. Each string is one level's walkthrough with steps separated by '.', read
 	/// back by position against hintObjects. Rank-3 array initialisers must be rectangular, so
 	/// every language block needs the same 3 sets of 10 levels.
@@ -344,7 +344,7 @@ public class HintController : OneController
                                     // splitting on '.'. Any extra '.' in a string, including the
                                     // ". . ." runs and the empty piece between ". " and ".",
                                     // shifts every later piece by one.
-                                    hintText.text = desc[UIController.isRu, LevelsController.currentLevels - 1, LevelsController.currentLevel].Split('.')[i];
+                                    hintText.text = desc[UIController.language, LevelsController.currentLevels - 1, LevelsController.currentLevel].Split('.')[i];
                                     // The door hint passes id 0 and withId 0, so the camera only
                                     // frames the door and is not told about any item pairing.
                                     CameraHint(setController.doorObjects[j].gameObject, 0,0);
@@ -365,7 +365,7 @@ public class HintController : OneController
                         // - 1, level]. Both the props list and the sentences must stay in the same
                         // order, and a string needs at least as many pieces as there are props, or
                         // Split(...)[i] throws.
-                        hintText.text = desc[UIController.isRu, LevelsController.currentLevels - 1, LevelsController.currentLevel].Split('.')[i];
+                        hintText.text = desc[UIController.language, LevelsController.currentLevels - 1, LevelsController.currentLevel].Split('.')[i];
                         // For Take, Use and UseShow there is no second object, so withId is sent
                         // as 0. The other use types pass withId so the camera can relate the prop
                         // to the item it combines with.

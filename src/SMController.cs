@@ -38,36 +38,36 @@ public class SMController : MonoBehaviour
         // device only then; otherwise the stored choice stands.
         if (!UIController.levelOpen[0, 1])
         {
-            // Ukrainian maps to RU; any language without a case keeps the current isRu value.
+            // Ukrainian maps to RU; any language without a case keeps the current language value.
             switch (Application.systemLanguage)
             {
                 case SystemLanguage.English:
-                    UIController.isRu = ENG;
+                    UIController.language = ENG;
                     break;
                 case SystemLanguage.Russian:
-                    UIController.isRu = RU;
+                    UIController.language = RU;
                     break;
                 case SystemLanguage.Ukrainian:
-                    UIController.isRu = RU;
+                    UIController.language = RU;
                     break;
                 case SystemLanguage.German:
-                    UIController.isRu = DE;
+                    UIController.language = DE;
                     break;
                 case SystemLanguage.French:
-                    UIController.isRu = FR;
+                    UIController.language = FR;
                     break;
                 case SystemLanguage.Italian:
-                    UIController.isRu = IT;
+                    UIController.language = IT;
                     break;
                 case SystemLanguage.Spanish:
-                    UIController.isRu = SP;
+                    UIController.language = SP;
                     break;
             }
         }
 
         // The strings assigned here must match the language names in the Localization data
         // exactly, including "FT" for French.
-        switch (UIController.isRu)
+        switch (UIController.language)
         {
             case ENG:
                 langEng.SetActive(true);

@@ -368,9 +368,9 @@ public class SwipeAction : MonoBehaviour
 				if (text.gameObject.GetComponent<TypewriterEffect>() == null)
 					text.gameObject.AddComponent<TypewriterEffect>();
 
-				// isRu is used as the language index into desc, so any stored value from 0 to 5
-				// chooses one of the six blocks.
-				text.text = desc[UIController.isRu, LevelsController.currentLevels - 1, LevelsController.currentLevel];
+				// UIController.language is the language index into desc, so any stored value from 0
+				// to 5 chooses one of the six blocks.
+				text.text = desc[UIController.language, LevelsController.currentLevels - 1, LevelsController.currentLevel];
 				SoundController.PlaySound(12);
 
 				stars.gameObject.SetActive(true);
@@ -444,7 +444,7 @@ public class SwipeAction : MonoBehaviour
 
 		if (text.gameObject.GetComponent<TypewriterEffect>() == null)
 			text.gameObject.AddComponent<TypewriterEffect>();
-		text.text = desc[UIController.isRu, LevelsController.currentLevels - 1, LevelsController.currentLevel];
+		text.text = desc[UIController.language, LevelsController.currentLevels - 1, LevelsController.currentLevel];
 		SoundController.PlaySound(12);
 
 		stars.gameObject.SetActive(true);
@@ -624,7 +624,7 @@ public class SwipeAction : MonoBehaviour
 				if (!lockLevel.activeSelf)
 				{
 					text.gameObject.AddComponent<TypewriterEffect>();
-					text.text = desc[UIController.isRu, LevelsController.currentLevels - 1, LevelsController.currentLevel];
+					text.text = desc[UIController.language, LevelsController.currentLevels - 1, LevelsController.currentLevel];
 					SoundController.PlaySound(12);
 					stars.gameObject.SetActive(true);
 					stars.AdjustStars();

@@ -19,7 +19,7 @@ public class UIController : MonoBehaviour
 	public static int currentCostume = 0;
 	public static int gold;
 	public static int shootTime = 0, shootKill = 0, shootTeleport = 0, hintCount;
-	public static int isSound, isMusic, isRu, isRate = 0;
+	public static int isSound, isMusic, language, isRate = 0;
 	public static int[] stars = new int[30];
 	public static bool[,] levelHint = new bool[3, 10];
 	public static bool[,] levelTweet = new bool[3, 10];
@@ -152,7 +152,7 @@ public class UIController : MonoBehaviour
 
 		isSound = PlayerPrefs.GetInt("Sound");
 		isMusic = PlayerPrefs.GetInt("Music");
-		isRu = PlayerPrefs.GetInt("Lang");
+		language = PlayerPrefs.GetInt("Lang");
 
 		energyTime = PlayerPrefs.GetString("EnergyTime");
 		// Energy read from storage is capped at 10.
@@ -201,7 +201,7 @@ public class UIController : MonoBehaviour
 
 		PlayerPrefs.SetInt("Sound", isSound);
 		PlayerPrefs.SetInt("Music", isMusic);
-		PlayerPrefs.SetInt("Lang", isRu);
+		PlayerPrefs.SetInt("Lang", language);
 
 		PlayerPrefs.SetString("EnergyTime", energyTime);
 		PlayerPrefs.SetInt("Energy", Mathf.Min(10, energy));
