@@ -62,7 +62,7 @@ public class BlinkContoller : OneController
         }
         if (blink.activeSelf == true)
         {
-            blink.transform.transform.Rotate(Vector3.back * Time.deltaTime * 100.0f);
+            blink.transform.Rotate(Vector3.back * Time.deltaTime * 100.0f);
             // Grows from 0 to 2.5 at 1.2 per second (about 2.1 s), then shrinks and hides at 0.5
             // (about 1.7 s more).
             if (blink.transform.localScale.x >= 2.5f && size == 1)

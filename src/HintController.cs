@@ -377,7 +377,7 @@ public class HintController : OneController
                         }
                         else
                         {
-                            CameraHint(cur.gameObject, cur.levelProperties[k].id, cur.levelProperties[k].withId);;
+                            CameraHint(cur.gameObject, cur.levelProperties[k].id, cur.levelProperties[k].withId);
                         }
                         // Earlier HintVisible timers are stopped so that a previous request cannot
                         // hide this new hint before its own time runs out.

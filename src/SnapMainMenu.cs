@@ -9,7 +9,7 @@ public class SnapMainMenu : MonoBehaviour
         UITexture t = GetComponent<UITexture>();
         // Scales height by width / 2048, keeping the aspect of a 2048-wide texture; a 1024 width
         // halves the height.
-        t.height = (int)(t.height * ((float)t.width / (float)2048));
-        aspect = (float)t.width / (float)2048;
+        t.height = (int)(t.height * (t.width / 2048f));
+        aspect = t.width / 2048f;
     }
 }
