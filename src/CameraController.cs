@@ -49,11 +49,11 @@ public class CameraController : OneController
         setSize = set.bounds.size;
         // Lowest camera y; the top is held at 0 by the clamps below.
         borderY = set.transform.localPosition.y - setSize.y + 8.0f;
-        float b = (Camera.main.WorldToScreenPoint(set.transform.position)).x;
-        float a = (Camera.main.WorldToScreenPoint(set.transform.position + setSize)).x;
+        float left = Camera.main.WorldToScreenPoint(set.transform.position).x;
+        float right = Camera.main.WorldToScreenPoint(set.transform.position + setSize).x;
         // Set width in screen pixels, summed as absolute values of the left and right edges, which
         // assumes the left edge projects to or left of screen x 0.
-        sizeInPixel = Mathf.Abs(b) + Mathf.Abs(a);
+        sizeInPixel = Mathf.Abs(left) + Mathf.Abs(right);
         sizeOfPixel = sizeInPixel / setSize.x;
 
         // Clamps in pixels so the camera centre stays about half a screen (width / 1.96) from each
@@ -67,7 +67,7 @@ public class CameraController : OneController
     {
         if (isHint == true)
         {
-            BoxCollider2D bc2D = hintObject.gameObject.collider2D as BoxCollider2D;
+            BoxCollider2D bc2D = hintObject.collider2D as BoxCollider2D;
             // The collider centre is doubled, which takes the object's scale to be 2.
             followPosition.x = Mathf.Clamp((hintObject.transform.position.x + bc2D.center.x * 2) * sizeOfPixel, Screen.width / 1.96f, sizeInPixel - Screen.width / 1.96f) / sizeOfPixel;
             followPosition.y = Mathf.Clamp(hintObject.transform.position.y + bc2D.center.y * 2, borderY, 0.0f);
