@@ -309,7 +309,7 @@ public class CustomScriptController : OneController {
 	/// <summary>
 	/// Counts how many degrees the spin has turned so far. See the isRotate branch in Update.
 	/// </summary>
-	int isRotateInt;
+	int rotatedDegrees;
 	/// <summary>
 	/// Tutorial texts: rows are languages in the order English, Russian, German, French, Italian,
 	/// Spanish, and columns are the four messages 0..3. Every row must keep four entries, because
@@ -642,8 +642,8 @@ public class CustomScriptController : OneController {
 				// Adds 10 degrees per frame. Reaching 1800 takes 180 frames, which is five full
 				// turns, and the spin is tied to frame rate, not to time.
 				vilian.transform.localEulerAngles= new Vector3(0,0,vilian.transform.localEulerAngles.z+10);
-				isRotateInt+=10;
-				if (isRotateInt>=1800){
+				rotatedDegrees+=10;
+				if (rotatedDegrees>=1800){
 					isVillianCamera=false;
 					vilian.SetActive(false);
 					isRotate=false;
