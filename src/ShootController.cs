@@ -67,29 +67,29 @@ public class ShootController : OneController
 		//Поставить вилана в определенную точку
 		for (int i = 0; i < viliansController.levelsVilians[LevelsController.currentLevel].vilians.Count; i++)
 		{
-			ViliansController.BaseVilian.Vilian vilians = viliansController.levelsVilians[LevelsController.currentLevel].vilians[i];
-			if(vilians.IsCought)
+			ViliansController.BaseVilian.Vilian currentVilian = viliansController.levelsVilians[LevelsController.currentLevel].vilians[i];
+			if(currentVilian.IsCought)
 			{ 
 				shield.SetActive(true);
-				shield.transform.position = vilians.vilian.transform.position + viliansController.legPosition / 2;
+				shield.transform.position = currentVilian.vilian.transform.position + viliansController.legPosition / 2;
 
-				int room = this.cameraController.CharacterRoom(vilians.vilian.transform.position);
+				int room = this.cameraController.CharacterRoom(currentVilian.vilian.transform.position);
 
-				for(int j = 0; j < vilians.rooms.Count; j++)
+				for(int j = 0; j < currentVilian.rooms.Count; j++)
 				{
-					if(vilians.rooms[j] == room)
+					if(currentVilian.rooms[j] == room)
 					{
 						// Villains caught in the second half of their room list are sent to the
 						// first room, the rest to the last room. With 4 rooms, half is 2, so
 						// indices 2 and 3 go to rooms[0] and indices 0 and 1 go to rooms[3].
-						int half = vilians.rooms.Count / 2;
+						int half = currentVilian.rooms.Count / 2;
 						if(half < j + 1)
 						{
-							vilians.vilian.transform.position = cameraController.GetRoomPoint(vilians.rooms[0]);
+							currentVilian.vilian.transform.position = cameraController.GetRoomPoint(currentVilian.rooms[0]);
 						}
 						else
 						{
-							vilians.vilian.transform.position = cameraController.GetRoomPoint(vilians.rooms[vilians.rooms.Count - 1]);
+							currentVilian.vilian.transform.position = cameraController.GetRoomPoint(currentVilian.rooms[currentVilian.rooms.Count - 1]);
 						}
 					}
 				}
@@ -123,12 +123,12 @@ public class ShootController : OneController
 		//Убить вилана
 		for (int i = 0; i < viliansController.levelsVilians[LevelsController.currentLevel].vilians.Count; i++)
 		{
-			ViliansController.BaseVilian.Vilian vilians = viliansController.levelsVilians[LevelsController.currentLevel].vilians[i];
+			ViliansController.BaseVilian.Vilian currentVilian = viliansController.levelsVilians[LevelsController.currentLevel].vilians[i];
 
-			if(vilians.IsCought)
+			if(currentVilian.IsCought)
 			{
 				SoundController.PlaySound(9);
-				if(vilians.vilian.transform.localPosition.x > characterController.Position.x)
+				if(currentVilian.vilian.transform.localPosition.x > characterController.Position.x)
 				{
 					characterController.PlayShoot(true);
 				}
@@ -155,12 +155,12 @@ public class ShootController : OneController
 		//Убить вилана
 		for (int i = 0; i < viliansController.levelsVilians[LevelsController.currentLevel].vilians.Count; i++)
 		{
-			ViliansController.BaseVilian.Vilian vilians = viliansController.levelsVilians[LevelsController.currentLevel].vilians[i];
+			ViliansController.BaseVilian.Vilian currentVilian = viliansController.levelsVilians[LevelsController.currentLevel].vilians[i];
 			
-			if(vilians.IsCought)
+			if(currentVilian.IsCought)
 			{
 				SoundController.PlaySound(9);
-				if(vilians.vilian.transform.localPosition.x > characterController.Position.x)
+				if(currentVilian.vilian.transform.localPosition.x > characterController.Position.x)
 				{
 					characterController.PlayShoot(true);
 				}
