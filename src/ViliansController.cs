@@ -371,7 +371,7 @@ public class ViliansController : OneController
         // guard at y 20 has feet at 14.
         var maxHeight = Mathf.Max(vilian.vilian.transform.position.y + legPosition.y, hit.y);
 
-        var mH = float.MaxValue;
+        var minHeight = float.MaxValue;
 
         points.Clear();
 
@@ -387,9 +387,9 @@ public class ViliansController : OneController
                 {
                     if (collider.points[i].y + offset.y <= maxHeight)
                     {
-                        if (mH > collider.points[i].y + offset.y)
+                        if (minHeight > collider.points[i].y + offset.y)
                         {
-                            mH = collider.points[i].y + offset.y;
+                            minHeight = collider.points[i].y + offset.y;
                         }
                         points.Add(collider.points[i] + offset);
                     }
@@ -399,9 +399,9 @@ public class ViliansController : OneController
 
         for (var i = 0; i < points.Count; i++)
         {
-            if (points[i].y > mH)
+            if (points[i].y > minHeight)
             {
-                points[i] = new Vector2(points[i].x, mH);
+                points[i] = new Vector2(points[i].x, minHeight);
             }
         }
 
