@@ -110,38 +110,38 @@ public class UIController : MonoBehaviour
     /// </summary>
     public static int StarsCount()
     {
-        var e = 0;
+        var count = 0;
         for (int i = 0; i < stars.Length; i++)
         {
-            e += stars[i];
+            count += stars[i];
         }
-        return e;
+        return count;
     }
 
 	private static void Load()
 	{
 		// Missing or unreadable data comes back as null; in that case only set 1 level 1 is
 		// opened.
-		bool[,] b = Deserialize(PlayerPrefs.GetString("LevelOpen")) as bool[,];
+		bool[,] opened = Deserialize(PlayerPrefs.GetString("LevelOpen")) as bool[,];
 
-		if (b != null)
-			levelOpen = b;
+		if (opened != null)
+			levelOpen = opened;
 		else
 			levelOpen[0, 0] = true;
 
 		gold = PlayerPrefs.GetInt("Gold");
 
-		string[] a = Deserialize(PlayerPrefs.GetString("Costumes")) as string[];
-		if (a != null)
-			costumes = a;
+		string[] bought = Deserialize(PlayerPrefs.GetString("Costumes")) as string[];
+		if (bought != null)
+			costumes = bought;
 
-		bool[,] c = Deserialize(PlayerPrefs.GetString("LevelHint")) as bool[,];
-		if (c != null)
-			levelHint = c;
+		bool[,] hinted = Deserialize(PlayerPrefs.GetString("LevelHint")) as bool[,];
+		if (hinted != null)
+			levelHint = hinted;
 
-		bool[,] d = Deserialize(PlayerPrefs.GetString("LevelTweet")) as bool[,];
-		if (d != null)
-			levelTweet = d;
+		bool[,] tweeted = Deserialize(PlayerPrefs.GetString("LevelTweet")) as bool[,];
+		if (tweeted != null)
+			levelTweet = tweeted;
 
 		currentCostume = PlayerPrefs.GetInt("Current");
 
@@ -166,9 +166,9 @@ public class UIController : MonoBehaviour
 		}
 		EnergyController.savedTime = long.Parse(energyTime);
 
-		int[] e = Deserialize(PlayerPrefs.GetString("Stars")) as int[];
-		if (e != null)
-			stars = e;
+		int[] earned = Deserialize(PlayerPrefs.GetString("Stars")) as int[];
+		if (earned != null)
+			stars = earned;
 
 		isRate = PlayerPrefs.GetInt("Rate");
 		string nextRateString = PlayerPrefs.GetString("RateTime");
