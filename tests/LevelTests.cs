@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The jobs of play, each driven from the main menu on the placeholder house: the walkthrough is
+/// Play on the placeholder house, each test driven from the main menu: the walkthrough is
 /// newspaper (4), drawer (7, shows the key), key (10), door to room 2 (19), lock (29, opens the
 /// door to room 3 at 39), box (44, with the newspaper, shows the cutter), cutter (47), glass case
 /// (50, with the cutter) and the diamond (53), the win object.

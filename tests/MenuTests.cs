@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The menu jobs (scenes 0-3 and 7), grouped by job; the first test of each group is the job's own.
+/// The menus (scenes 0-3 and 7), grouped by screen.
 /// </summary>
 public class MenuTests
 {
@@ -32,7 +32,7 @@ public class MenuTests
 		return DateTime.FromBinary(long.Parse(line.Substring(9)));
 	}
 
-	// 1. Boot
+	// Boot
 
 	[Fact]
 	public void BootOpensTheMainMenuWithMusicAndKeepsAudio()
@@ -53,7 +53,7 @@ public class MenuTests
 		Assert.Equal("on", player.Field("sound"));
 	}
 
-	// 2. Settings
+	// Settings
 
 	[Fact]
 	public void SettingsToggleSoundAndMusicAndCycleTheSixLanguages()
@@ -86,7 +86,7 @@ public class MenuTests
 		Assert.Equal("FT", player.Field("language"));
 	}
 
-	// 4. Sets screen
+	// Sets screen
 
 	[Fact]
 	public void SetsScreenTurnsBetweenSetsAndLocksThoseShortOfStars()
@@ -122,7 +122,7 @@ public class MenuTests
 		Assert.Contains("label Task: Steal a swan from the bathroom", states[3]);
 	}
 
-	// 5. Levels screen
+	// Levels screen
 
 	[Fact]
 	public void LevelsScreenShowsTaskStarsLockAndPictureOfTheChosenSet()
@@ -143,7 +143,7 @@ public class MenuTests
 		Assert.Equal("2", player.Field("scene"));
 	}
 
-	// 6. Energy
+	// Energy
 
 	[Fact]
 	public void StartingALevelCostsOneEnergyThatRefillsIn300Seconds()
@@ -175,7 +175,7 @@ public class MenuTests
 		Assert.Contains("LevelCard.TweenRotation", player.Last("tweens playing"));
 	}
 
-	// 7. Rate prompt
+	// Rate prompt
 
 	[Fact]
 	public void RatePromptOpensTheStoreAndComesBackAYearOn()
@@ -209,7 +209,7 @@ public class MenuTests
 		Assert.Equal("PopUpScore", player.Field("panel"));
 	}
 
-	// 8. Shop
+	// Shop
 
 	[Fact]
 	public void ShopSellsCostumesAndPowerUpsForGoldAndPacksThroughBilling()
@@ -247,7 +247,7 @@ public class MenuTests
 		Assert.Contains("panel Levels", states[3]);
 	}
 
-	// 9. Tweet
+	// Tweet
 
 	[Fact]
 	public void TweetPostsTheGameMessageThroughTwitter()
@@ -258,7 +258,7 @@ public class MenuTests
 		Assert.Contains("TwitterSNSListener - OnMessagePosted() Fired.", player.Output);
 	}
 
-	// 28. The Twitter plug-in's test screen
+	// The Twitter plug-in's test screen
 
 	[Fact]
 	public void TwitterTestScreenButtonsCallTheServiceAndEscapeQuits()
@@ -280,7 +280,7 @@ public class MenuTests
 		Assert.Empty(player.States());
 	}
 
-	// 27. Effects
+	// Effects
 
 	[Fact]
 	public void MainMenuEffectsFitTheScreenAndTheLightFlickers()
